@@ -1,0 +1,290 @@
+namespace UThread {
+  /// <summary>
+  /// The fixed Size of 8 bytes must match the native type, because native code reads and writes
+  /// this memory directly; adding managed fields would break that layout.
+  /// </summary>
+  [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 8)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  internal struct RelativeTime {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(UThread.RelativeTime* target, UThread.RelativeTime* source) {
+      Module1.xj(target, source);
+    }
+    
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void Destruct(UThread.RelativeTime* target) {
+      Module1.DisposeRelativeTime(target);
+    }
+  }
+}
+namespace std {
+  /// <summary>
+  /// Native code relies on this 28-byte block, so the Size must not change unless the native type
+  /// changes with it.
+  /// </summary>
+  [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 28)]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  [System.Runtime.CompilerServices.UnsafeValueType]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  internal struct StateBlock {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.StateBlock* target, std.StateBlock* source) {
+      Module1.anq(target, source);
+    }
+    
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void Destruct(std.StateBlock* target) {
+      Module1.anr(target);
+    }
+  }
+}
+namespace UIO {
+  /// <summary>
+  /// This type has no Destruct, so a copy made here needs no matching release call on the managed
+  /// side.
+  /// </summary>
+  [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 8)]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  internal struct Address {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(UIO.Address* target, UIO.Address* source) {
+      Module1.apt(target, source);
+    }
+  }
+}
+/// <summary>
+/// This type is 4 bytes wide and is released through FreeConfigHandle, so every copy made with
+/// CopyConstruct needs its own matching Destruct.
+/// </summary>
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+[Microsoft.VisualC.DebugInfoInPDB]
+[System.Runtime.CompilerServices.NativeCppClass]
+[Microsoft.VisualC.MiscellaneousBits(65)]
+internal struct Tag {
+  [System.Runtime.CompilerServices.SpecialName]
+  public static unsafe void CopyConstruct(Tag* target, Tag* source) {
+    Module1.amp(target, source);
+  }
+  
+  [System.Runtime.CompilerServices.SpecialName]
+  public static unsafe void Destruct(Tag* target) {
+    Module1.FreeConfigHandle(target);
+  }
+}
+/// <summary>
+/// This type is 4 bytes wide and is released through FreeDHCPHandle, so every copy made with
+/// CopyConstruct needs its own matching Destruct.
+/// </summary>
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+[Microsoft.VisualC.MiscellaneousBits(65)]
+[System.Runtime.CompilerServices.NativeCppClass]
+[Microsoft.VisualC.DebugInfoInPDB]
+internal struct Flag {
+  [System.Runtime.CompilerServices.SpecialName]
+  public static unsafe void CopyConstruct(Flag* target, Flag* source) {
+    Module1.amm(target, source);
+  }
+  
+  [System.Runtime.CompilerServices.SpecialName]
+  public static unsafe void Destruct(Flag* target) {
+    Module1.FreeDHCPHandle(target);
+  }
+}
+namespace std {
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  internal struct Handle {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Handle* target, std.Handle* source) {
+      Module1.wj(target, source);
+    }
+  }
+}
+namespace Zaltario {
+  namespace SectorTestInterop {
+    /// <summary>
+    /// ip_ holds the IPv4 address as a 32-bit number and port_ holds the 16-bit port, so the values
+    /// are limited to 0 to 4294967295 and 0 to 65535.
+    /// </summary>
+    public class Address {
+      public System.UInt32 ip_;
+      
+      public System.UInt16 port_;
+    }
+    
+    /// <summary>
+    /// Each step of the address exchange has its own pair of success and failure callbacks, and the
+    /// failure callbacks pass back the error text.
+    /// </summary>
+    public abstract class DHCPCallbackHandler {
+      public abstract void OnDiscoverSuccess();
+      
+      public abstract void OnDiscoverFailure(string error_string);
+      
+      public abstract void OnOfferSuccess();
+      
+      public abstract void OnOfferFailure(string error_string);
+      
+      public abstract void OnRequestSuccess();
+      
+      public abstract void OnRequestFailure(string error_string);
+      
+      public abstract void OnAckSuccess();
+      
+      public abstract void OnAckFailure(string error_string);
+    }
+    
+    public abstract class ConfigCallbackHandler {
+      /// <summary>
+      /// dest names where the configuration was sent.
+      /// </summary>
+      public abstract void OnSendSuccess(string dest);
+      
+      public abstract void OnSendFailure(string error_string);
+      
+      public abstract void OnReceiveSuccess();
+      
+      public abstract void OnReceiveFailure(string error_string);
+    }
+    
+    public class DHCPTestWrapper {
+      private DHCPCallbackHandler callback_;
+      
+      public DHCPTestWrapper(DHCPCallbackHandler callback) {
+        this.callback_ = callback;
+      }
+    }
+    
+    public class ConfigTestWrapper {
+      private ConfigCallbackHandler callback_;
+      
+      private Address boot_server_address_;
+      
+      private Address config_server_address_;
+      
+      public ConfigTestWrapper(ConfigCallbackHandler callback) {
+        this.callback_ = callback;
+      }
+      
+      public Address GetBootServerAddress() {
+        // Address is a class, so this hands back the wrapper's own instance rather than a copy,
+        // and a caller that changes ip_ or port_ changes what the wrapper holds.
+        Address address = this.boot_server_address_;
+        return address;
+      }
+      
+      public Address GetConfigServerAddress() {
+        // Same as the boot server getter: the stored reference is returned as is, so edits by the
+        // caller are seen by the wrapper.
+        Address address = this.config_server_address_;
+        return address;
+      }
+    }
+    
+    public class SpotlightConfigTestWrapper {
+      private ConfigCallbackHandler callback_;
+      
+      private Address config_server_address_;
+      
+      public SpotlightConfigTestWrapper(ConfigCallbackHandler callback, Address config_server_address) {
+        this.callback_ = callback;
+        // The reference is kept, not copied, so later changes the caller makes to this Address
+        // object also reach this wrapper.
+        this.config_server_address_ = config_server_address;
+      }
+    }
+    
+    public class TFTPTestWrapper {
+      private Address boot_server_address_;
+      
+      public TFTPTestWrapper(Address boot_server_address) {
+        // The caller's Address object is stored by reference; mutating it afterwards changes the
+        // boot server this wrapper sees.
+        this.boot_server_address_ = boot_server_address;
+      }
+    }
+  }
+}
+namespace std {
+  [Microsoft.VisualC.DebugInfoInPDB]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  internal struct Frame {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Frame* target, std.Frame* source) {
+      Module1.afz(target, source);
+    }
+  }
+}
+namespace std {
+  [System.Runtime.CompilerServices.NativeCppClass]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  internal struct Record {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Record* target, std.Record* source) {
+      Module1.aga(target, source);
+    }
+  }
+}
+namespace std {
+  [Microsoft.VisualC.DebugInfoInPDB]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  internal struct Ticket {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Ticket* target, std.Ticket* source) {
+      Module1.afa(target, source);
+    }
+  }
+}
+namespace std {
+  [System.Runtime.CompilerServices.NativeCppClass]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  internal struct Cell {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Cell* target, std.Cell* source) {
+      Module1.zf(target, source);
+    }
+  }
+}
+namespace std {
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  internal struct Token {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Token* target, std.Token* source) {
+      Module1.zl(target, source);
+    }
+  }
+}
+namespace std {
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  [Microsoft.VisualC.DebugInfoInPDB]
+  internal struct Slot {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Slot* target, std.Slot* source) {
+      Module1.aom(target, source);
+    }
+  }
+}
+namespace std {
+  [Microsoft.VisualC.DebugInfoInPDB]
+  [Microsoft.VisualC.MiscellaneousBits(64)]
+  [System.Runtime.CompilerServices.NativeCppClass]
+  internal struct Marker {
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe void CopyConstruct(std.Marker* target, std.Marker* source) {
+      Module1.afp(target, source);
+    }
+  }
+}
