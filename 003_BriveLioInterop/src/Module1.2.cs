@@ -102,6 +102,19 @@ unsafe partial class Module1
         }
     }
 
+    /// <summary>
+    /// The inverse of ToManagedEndpoint: the address at 0 (IPv4 at 0, port at 4), data at 8, id at
+    /// 10 and protocol at 12.
+    /// </summary>
+    internal static void ToNativeEndpoint(ULocationSystem.Spotlight.Endpoint* native, Endpoint managed)
+    {
+        *(uint*)native = managed.controller_;
+        *(ushort*)((byte*)native + 4) = managed.port_;
+        *(ushort*)((byte*)native + 8) = managed.data_;
+        *(ushort*)((byte*)native + 10) = managed.id_;
+        *(ushort*)((byte*)native + 12) = managed.protocol_;
+    }
+
     internal static void ToNativeSector(ULocationSystem.Spotlight.Sector* native, Sector managed)
     {
         *((byte*)native + 6) = managed.azimuth0_;
@@ -118,7 +131,7 @@ unsafe partial class Module1
     /// </summary>
     internal static void ToNativeRecipe(ULocationSystem.Spotlight.Recipe* native, Recipe managed)
     {
-        wp((ULocationSystem.Spotlight.Endpoint*)native, managed.endpoint_);
+        ToNativeEndpoint((ULocationSystem.Spotlight.Endpoint*)native, managed.endpoint_);
         ToNativeSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 16), managed.sector0_);
         ToNativeSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 28), managed.sector1_);
         ToNativeSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 40), managed.sector2_);
@@ -134,10 +147,27 @@ unsafe partial class Module1
     /// </summary>
     internal static void ToManagedRecipeState(ULocationSystem.Spotlight.RecipeState* native, RecipeState managed)
     {
-        wu((ULocationSystem.Spotlight.SectorState*)native, managed.sector0_);
-        wu((ULocationSystem.Spotlight.SectorState*)((byte*)native + 40), managed.sector1_);
-        wu((ULocationSystem.Spotlight.SectorState*)((byte*)native + 80), managed.sector2_);
+        ToManagedSectorState((ULocationSystem.Spotlight.SectorState*)native, managed.sector0_);
+        ToManagedSectorState((ULocationSystem.Spotlight.SectorState*)((byte*)native + 40), managed.sector1_);
+        ToManagedSectorState((ULocationSystem.Spotlight.SectorState*)((byte*)native + 80), managed.sector2_);
         managed.on_ = *((byte*)native + 120) != 0;
+    }
+
+    /// <summary>
+    /// Native sector state layout, 40 bytes: the time in nanoseconds since 1970 (UTC) at 0, then raw
+    /// azimuth, raw elevation, azimuth, elevation and rssi at 8 to 12, and the azimuth and elevation
+    /// on flags at 13 and 14.
+    /// </summary>
+    internal static void ToManagedSectorState(ULocationSystem.Spotlight.SectorState* native, SectorState managed)
+    {
+        managed.time_ = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks((long)(GetTimeTicks((UThread.Time*)native) / 100));
+        managed.raw_az_ = *((byte*)native + 8);
+        managed.raw_el_ = *((byte*)native + 9);
+        managed.az_ = *((byte*)native + 10);
+        managed.el_ = *((byte*)native + 11);
+        managed.rssi_ = *((byte*)native + 12);
+        managed.az_on_ = *((byte*)native + 13) != 0;
+        managed.el_on_ = *((byte*)native + 14) != 0;
     }
 
     internal static void CopyEndpoint(Endpoint lhs, Endpoint rhs)
@@ -217,7 +247,7 @@ unsafe partial class Module1
         GetServerHandleTarget((es*)((byte*)manager + 4)).CallCallback(managedState);
     }
 
-    internal static void ForwardLogMessage(LoggingManager* manager, std.ag* message)
+    internal static void ForwardLogMessage(LoggingManager* manager, std.StateBlock* message)
     {
         // Copies the native text before handing it on. Later changes to the native string do not
         // affect the logged message.
@@ -280,7 +310,7 @@ unsafe partial class Module1
         return (ulong)(*(long*)time);
     }
 
-    internal static void WriteAnsiString(string s, std.ag* os)
+    internal static void WriteAnsiString(string s, std.StateBlock* os)
     {
         // The ANSI buffer is freed right after assignment, so AssignString must not keep the
         // pointer.

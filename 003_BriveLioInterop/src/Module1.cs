@@ -10,7 +10,7 @@ unsafe partial class Module1
     /// Reports an invalid argument to the native runtime. RecipeAt calls it when the index is out
     /// of range.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("BriveLioInterop.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _invalid_parameter_noinfo();
@@ -18,24 +18,25 @@ unsafe partial class Module1
     /// <summary>
     /// Returns the native string's character buffer. The pointer belongs to the native string.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("BriveLioInterop.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern sbyte* StringCStr(std.ag* str);
+    public static extern sbyte* StringCStr(std.StateBlock* str);
 
     /// <summary>
     /// Replaces the native string's contents with the given null-terminated text.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("BriveLioInterop.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern std.ag* AssignString(std.ag* str, sbyte* text);
+    public static extern std.StateBlock* AssignString(std.StateBlock* str, sbyte* text);
 
     /// <summary>
     /// Reads the port part of a native address. The controller part is read separately by
     /// AddressToUInt.
     /// </summary>
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern ushort GetAddressPort(UIO.Address* address);
+    public static ushort GetAddressPort(UIO.Address* address)
+    {
+        return *(ushort*)((byte*)address + 4);
+    }
 }

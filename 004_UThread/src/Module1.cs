@@ -52,7 +52,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void _amsg_exit(int P_0);
 
 	[SuppressUnmanagedCodeSecurity]
@@ -61,107 +61,107 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 	public static extern void Sleep(uint P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void SetStartupError(string innerException, Exception parameter0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void SetStartupError(string innerException);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void ReportAbortMessage();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void ReportNestedException(Exception outer, Exception inner);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void RegisterUnloadHandler(EventHandler handler);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void _cexit();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void terminate();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern void* _encode_pointer(void* P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern void* _decode_pointer(void* P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern void* _encoded_null();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	public unsafe static extern sbyte* GetCString(std.StateBlock* text);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern void* @new(uint P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern void delete(void* P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void _mtx_lock(int P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void _mtx_unlock(int P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void abort();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern int __CxxQueryExceptionSize();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern int __CxxDetectRethrow(void* P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void _invalid_parameter_noinfo();
 
 	[SuppressUnmanagedCodeSecurity]
@@ -174,18 +174,18 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public unsafe static extern bool StringLessThan(std.StateBlock* left, std.StateBlock* right);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern void srand(uint P_0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public static extern int NextRandom();
 
 	[SuppressUnmanagedCodeSecurity]
@@ -194,7 +194,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	public unsafe static extern void* CopyMemory(void* P_0, void* P_1, uint P_2);
 
 	[SuppressUnmanagedCodeSecurity]

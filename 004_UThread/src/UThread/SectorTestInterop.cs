@@ -10,7 +10,7 @@ namespace UThread {
   internal struct RelativeTime {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(UThread.RelativeTime* target, UThread.RelativeTime* source) {
-      Module1.xj(target, source);
+      Module1.CopyRelativeTime(target, source);
     }
     
     [System.Runtime.CompilerServices.SpecialName]
@@ -32,12 +32,12 @@ namespace std {
   internal struct StateBlock {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.StateBlock* target, std.StateBlock* source) {
-      Module1.anq(target, source);
+      Module1.CopyString(target, source);
     }
     
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void Destruct(std.StateBlock* target) {
-      Module1.anr(target);
+      Module1.DestroyString(target);
     }
   }
 }
@@ -53,7 +53,7 @@ namespace UIO {
   internal struct Address {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(UIO.Address* target, UIO.Address* source) {
-      Module1.apt(target, source);
+      Module1.ConstructAddress(target, source);
     }
   }
 }
@@ -68,7 +68,7 @@ namespace UIO {
 internal struct Tag {
   [System.Runtime.CompilerServices.SpecialName]
   public static unsafe void CopyConstruct(Tag* target, Tag* source) {
-    Module1.amp(target, source);
+    Module1.CopyConfigHandle(target, source);
   }
   
   [System.Runtime.CompilerServices.SpecialName]
@@ -87,7 +87,7 @@ internal struct Tag {
 internal struct Flag {
   [System.Runtime.CompilerServices.SpecialName]
   public static unsafe void CopyConstruct(Flag* target, Flag* source) {
-    Module1.amm(target, source);
+    Module1.CopyDHCPHandle(target, source);
   }
   
   [System.Runtime.CompilerServices.SpecialName]
@@ -102,7 +102,7 @@ namespace std {
   internal struct Handle {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Handle* target, std.Handle* source) {
-      Module1.wj(target, source);
+      Module1.CopyHandle(target, source);
     }
   }
 }
@@ -218,7 +218,7 @@ namespace std {
   internal struct Frame {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Frame* target, std.Frame* source) {
-      Module1.afz(target, source);
+      Module1.CopyFrame(target, source);
     }
   }
 }
@@ -229,7 +229,7 @@ namespace std {
   internal struct Record {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Record* target, std.Record* source) {
-      Module1.aga(target, source);
+      Module1.CopyRecord(target, source);
     }
   }
 }
@@ -240,7 +240,7 @@ namespace std {
   internal struct Ticket {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Ticket* target, std.Ticket* source) {
-      Module1.afa(target, source);
+      Module1.CopyTicket(target, source);
     }
   }
 }
@@ -251,7 +251,7 @@ namespace std {
   internal struct Cell {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Cell* target, std.Cell* source) {
-      Module1.zf(target, source);
+      Module1.CopyCell(target, source);
     }
   }
 }
@@ -262,7 +262,7 @@ namespace std {
   internal struct Token {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Token* target, std.Token* source) {
-      Module1.zl(target, source);
+      Module1.CopyToken(target, source);
     }
   }
 }
@@ -273,7 +273,7 @@ namespace std {
   internal struct Slot {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Slot* target, std.Slot* source) {
-      Module1.aom(target, source);
+      Module1.CopySlot(target, source);
     }
   }
 }
@@ -284,7 +284,7 @@ namespace std {
   internal struct Marker {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe void CopyConstruct(std.Marker* target, std.Marker* source) {
-      Module1.afp(target, source);
+      Module1.CopyMarker(target, source);
     }
   }
 }

@@ -128,10 +128,10 @@ namespace Zaltario.BriveLioInterop
 			sector1_ = new Sector();
 			sector2_ = new Sector();
 
-            EndpointCopy(endpoint_, src.endpoint_);
-            SectorCopy(sector0_, src.sector0_);
-            SectorCopy(sector1_, src.sector1_);
-            SectorCopy(sector2_, src.sector2_);
+            Module1.CopyEndpoint(endpoint_, src.endpoint_);
+            Module1.CopySector(sector0_, src.sector0_);
+            Module1.CopySector(sector1_, src.sector1_);
+            Module1.CopySector(sector2_, src.sector2_);
 
 			id_ = src.id_;
 			mode_ = src.mode_;
@@ -147,19 +147,19 @@ namespace Zaltario.BriveLioInterop
 		{
             int diff;
 
-            diff = EndpointCompare(endpoint_, other.endpoint_);
+            diff = Module1.CompareEndpoints(endpoint_, other.endpoint_);
             if(diff != 0)
                 return diff;
 
-            diff = SectorCompare(sector0_, other.sector0_);
+            diff = Module1.CompareSectors(sector0_, other.sector0_);
             if(diff != 0)
                 return diff;
             
-            diff = SectorCompare(sector1_, other.sector1_);
+            diff = Module1.CompareSectors(sector1_, other.sector1_);
             if(diff != 0)
                 return diff;
             
-            diff = SectorCompare(sector2_, other.sector2_);
+            diff = Module1.CompareSectors(sector2_, other.sector2_);
             if(diff != 0)
                 return diff;
             
