@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.Security.Principal;
 
 namespace Zaltario.BriveLioInterop
 {
@@ -211,14 +216,58 @@ namespace Zaltario.BriveLioInterop
 
 	public class Server
 	{
-		public void SetCallback(CallbackHandler callback)
+		public Server()
 		{
-			callback_ = callback;
+			address_directives_ = new SortedDictionary<uint, IP>();
+			licensed_sensors_ = new SortedDictionary<uint, uint>();
+			recipes_ = new List<Recipe>();
+			// The monitor listener hands the stand-in's messages straight to LogMessage: they are
+			// managed strings, while Module1.ForwardLogMessage reads a native std::string through the
+			// native StringCStr.
+			location_system_ = new LocationSystem.SensorServer(ConfigAddress(), LogMessage, RecipeStateReceived);
 		}
 
-		public void DropCallback()
+		/// <summary>
+		/// While a handler is set, the callback manager holds this server's handle; DropCallback
+		/// frees it.
+		/// </summary>
+		public unsafe void SetCallback(CallbackHandler callback)
 		{
-			callback_ = null;
+			lock (lock_)
+			{
+				callback_ = callback;
+				if (callback_manager_ == null)
+				{
+					callback_manager_ = (CallbackManager*)Marshal.AllocHGlobal(sizeof(CallbackManager));
+					Module1.SetServerHandleTarget(Module1.AllocServerHandle((es*)((byte*)callback_manager_ + 4)), this);
+				}
+			}
+		}
+
+		public unsafe void DropCallback()
+		{
+			lock (lock_)
+			{
+				callback_ = null;
+				if (callback_manager_ != null)
+				{
+					Module1.FreeServerHandle((es*)((byte*)callback_manager_ + 4));
+					Marshal.FreeHGlobal((IntPtr)callback_manager_);
+					callback_manager_ = null;
+				}
+			}
+		}
+
+		// The recipe listener: a recipe state from the sensor being tuned.
+		private unsafe void RecipeStateReceived(byte[] state)
+		{
+			lock (lock_)
+			{
+				if (callback_manager_ == null)
+					return;
+				fixed (byte* native = state)
+					Module1.InvokeRecipeCallback(callback_manager_, (ULocationSystem.Spotlight.RecipeState*)native);
+			}
 		}
 
 		public void CallCallback(RecipeState state)
@@ -283,6 +332,204 @@ namespace Zaltario.BriveLioInterop
 			}
 		}
 
+        /// <summary>
+        /// Reloads NetworkAssignments from the directives the location system keeps.
+        /// </summary>
+        public unsafe void UpdateAddressDirectives()
+        {
+            lock (lock_)
+            {
+                address_directives_.Clear();
+                foreach (KeyValuePair<uint, byte[]> directive in location_system_.Directives())
+                    fixed (byte* native = directive.Value)
+                        address_directives_.Add(directive.Key, *(IP*)native);
+            }
+        }
+
+        public unsafe void StoreAddressDirectives(uint sensor, IP directive)
+        {
+            lock (lock_)
+            {
+                address_directives_[sensor] = directive;
+                byte[] block = new byte[sizeof(IP)];
+                fixed (byte* native = block)
+                    *(IP*)native = directive;
+                location_system_.StoreDirective(sensor, block);
+            }
+        }
+
+        /// <summary>
+        /// True when the licence server's answer changed LicensedSensors. A refusal leaves them as
+        /// they are.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool UpdateLicensedSensors()
+        {
+            lock (lock_)
+            {
+                SortedDictionary<uint, uint> granted = new SortedDictionary<uint, uint>();
+                if (!location_system_.RequestLicences(granted) || granted.SequenceEqual(licensed_sensors_))
+                    return false;
+                licensed_sensors_.Clear();
+                foreach (KeyValuePair<uint, uint> licence in granted)
+                    licensed_sensors_.Add(licence.Key, licence.Value);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The address this tool's configuration service is reached at: this machine's first
+        /// non-loopback IPv4 address, loopback when there is none.
+        /// </summary>
+        public uint ConfigAddress()
+        {
+            foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+                foreach (UnicastIPAddressInformation unicast in nic.GetIPProperties().UnicastAddresses)
+                    if (unicast.Address.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(unicast.Address))
+                    {
+                        byte[] bytes = unicast.Address.GetAddressBytes();
+                        return Address(bytes[0], bytes[1], bytes[2], bytes[3]);
+                    }
+            return Address(127, 0, 0, 1);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool AdminMode()
+        {
+            return new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool GetSensorNetworkAndSoftware(uint address, CommissioningParams sensor)
+        {
+            return location_system_.GetNetworkAndSoftware(address, out sensor.ip, out sensor.gateway, out sensor.netmask, out sensor.config,
+                                                          out sensor.fs, out sensor.kernel, out sensor.firmware, out sensor.uptime);
+        }
+
+        /// <summary>
+        /// Whether the sensor answering at address is this one.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool CheckMAC(uint address, uint sensor)
+        {
+            return location_system_.CheckMAC(address, sensor);
+        }
+
+        /// <summary>
+        /// Asks the sensor for its recipes and peer addresses; GetSensorState gives them.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool ReadSensorState(uint address)
+        {
+            return location_system_.ReadState(address);
+        }
+
+        /// <summary>
+        /// Appends the recipes and peer addresses the sensor sent on the last ReadSensorState.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool GetSensorState(uint address, List<Recipe> recipes, SortedDictionary<uint, uint> addresses)
+        {
+            lock (lock_)
+            {
+                List<byte[]> native = new List<byte[]>();
+                if (!location_system_.GetState(address, native, addresses))
+                    return false;
+                recipes_.Clear();
+                foreach (byte[] block in native)
+                {
+                    Recipe recipe = new Recipe();
+                    fixed (byte* p = block)
+                        Module1.ToManagedRecipe((ULocationSystem.Spotlight.Recipe*)p, recipe);
+                    recipes_.Add(recipe);
+                }
+                recipes.AddRange(recipes_);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The sensor runs these until it reboots; CommitSensorState stores them.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SetSensorState(uint address, List<Recipe> recipes, SortedDictionary<uint, uint> addresses)
+        {
+            List<byte[]> native = new List<byte[]>();
+            foreach (Recipe recipe in recipes)
+                native.Add(NativeRecipe(recipe));
+            return location_system_.SetState(address, native, addresses);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool CommitSensorState(uint address)
+        {
+            return location_system_.CommitState(address);
+        }
+
+        /// <summary>
+        /// Sends the recipe to the sensor of its first sector, which then sends recipe states to
+        /// the callback until neither a tweak nor a kick has come for a while.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Tweak(Recipe recipe)
+        {
+            lock (lock_)
+            {
+                uint address = AddressOf(recipe.sector0_.sensor_);
+                if (!location_system_.Tweak(address, NativeRecipe(recipe)))
+                {
+                    reset_tweak();
+                    return false;
+                }
+                set_tweak(address, recipe.id_);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the tuning of the recipe going at the sensor its tweaks went to.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Kick(Recipe recipe)
+        {
+            lock (lock_)
+            {
+                return valid_tweak() && location_system_.Kick(tweak_address_, NativeRecipe(recipe));
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Reboot(uint address)
+        {
+            return location_system_.Reboot(address);
+        }
+
+        /// <summary>
+        /// Erases the sensor's stored firmware, kernel and software.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool ResetFlashedSoftware(uint address)
+        {
+            return location_system_.ResetSoftware(address);
+        }
+
+        /// <summary>
+        /// Erases the sensor's stored address, gateway, netmask and configuration address.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool ResetNetworkParameters(uint address)
+        {
+            return location_system_.ResetNetwork(address);
+        }
+
+        private static unsafe byte[] NativeRecipe(Recipe recipe)
+        {
+            byte[] block = new byte[sizeof(ULocationSystem.Spotlight.Recipe)];
+            fixed (byte* native = block)
+                Module1.ToNativeRecipe((ULocationSystem.Spotlight.Recipe*)native, recipe);
+            return block;
+        }
+
 		// 0.0.0.0 indicates error
         public uint AddressOf(uint sensor)
         {
@@ -323,5 +570,10 @@ namespace Zaltario.BriveLioInterop
 
         private CallbackHandler callback_;
         private MonitorHandler logging_;
+
+        private LocationSystem.SensorServer location_system_;
+        private unsafe CallbackManager* callback_manager_;
+        // The probe thread and the UI thread call at once.
+        private readonly object lock_ = new object();
     }
 }
