@@ -159,6 +159,13 @@ namespace Zaltario {
       public DHCPTestWrapper(DHCPCallbackHandler callback) {
         this.callback_ = callback;
       }
+      
+      /// <summary>
+      /// Each of the four steps reports to the handler; true when all four passed.
+      /// </summary>
+      public bool PerformTest() {
+        return new DHCPClient(this.callback_).Run();
+      }
     }
     
     public class ConfigTestWrapper {
@@ -170,6 +177,27 @@ namespace Zaltario {
       
       public ConfigTestWrapper(ConfigCallbackHandler callback) {
         this.callback_ = callback;
+      }
+      
+      /// <summary>
+      /// Asks the configuration server from the settings (else the broadcast address) for the boot
+      /// and configuration server addresses, which the getters hand back afterwards.
+      /// </summary>
+      public bool PerformTest() {
+        System.Net.IPEndPoint server = new System.Net.IPEndPoint(TestSite.Server("ConfigServer"), TestSite.ConfigPort);
+        string[] reply = ConfigClient.Exchange(this.callback_, server, "CONFIG-REQUEST", "CONFIG-REPLY", 4);
+        if (reply == null)
+          return false;
+        Address boot_server = TestSite.ParseAddress(reply[2]);
+        Address config_server = TestSite.ParseAddress(reply[3]);
+        if (boot_server == null || config_server == null) {
+          this.callback_.OnReceiveFailure("unexpected reply: " + string.Join(" ", reply));
+          return false;
+        }
+        this.boot_server_address_ = boot_server;
+        this.config_server_address_ = config_server;
+        this.callback_.OnReceiveSuccess();
+        return true;
       }
       
       public Address GetBootServerAddress() {
@@ -198,6 +226,18 @@ namespace Zaltario {
         // object also reach this wrapper.
         this.config_server_address_ = config_server_address;
       }
+      
+      /// <summary>
+      /// Sends the standalone configuration to the configuration server and waits for its
+      /// acknowledgement.
+      /// </summary>
+      public bool PerformTest() {
+        System.Net.IPEndPoint server = TestSite.EndPoint(this.config_server_address_);
+        if (ConfigClient.Exchange(this.callback_, server, "STANDALONE-CONFIG", "STANDALONE-ACK", 2) == null)
+          return false;
+        this.callback_.OnReceiveSuccess();
+        return true;
+      }
     }
     
     public class TFTPTestWrapper {
@@ -207,6 +247,22 @@ namespace Zaltario {
         // The caller's Address object is stored by reference; mutating it afterwards changes the
         // boot server this wrapper sees.
         this.boot_server_address_ = boot_server_address;
+      }
+      
+      /// <summary>
+      /// The Request methods download an image from the boot server. version holds the image's
+      /// version on success and the reason on failure.
+      /// </summary>
+      public bool RequestKernel(out string version) {
+        return TFTPClient.Download(this.boot_server_address_, "kernel.img", out version);
+      }
+      
+      public bool RequestFilesystem(out string version) {
+        return TFTPClient.Download(this.boot_server_address_, "filesystem.img", out version);
+      }
+      
+      public bool RequestFirmware(out string version) {
+        return TFTPClient.Download(this.boot_server_address_, "firmware.img", out version);
       }
     }
   }

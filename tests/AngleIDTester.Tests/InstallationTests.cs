@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BriveLio;
+using Xunit;
+using Zaltario.SectorTestInterop;
+
+namespace AngleIDTester.Tests
+{
+    /// <summary>
+    /// Runs against the servers of stubs/servers.sh (tests/run.sh starts them). The product reads the
+    /// server addresses from AngleIDTester.exe.config, so each job runs in an application domain that
+    /// has that file as its configuration, as the program has. Each run of the program gets a domain of
+    /// its own: Mono's WinForms posts BackgroundWorker completions to the first UI thread of a domain.
+    /// </summary>
+    public class InstallationTests
+    {
+        static readonly string Bin = Path.GetDirectoryName(typeof(InstallationTests).Assembly.Location);
+        static readonly Site Tester = NewSite();
+
+        static Site NewSite() => (Site)AppDomain.CreateDomain("AngleIDTester", null,
+            new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(Bin, "AngleIDTester.exe.config") })
+            .CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
+
+        public class Site : MarshalByRefObject
+        {
+            public string[] Run(Func<string[]> job) => job();
+        }
+
+        static void Servers(string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("bash", Path.Combine(Bin, "../../stubs/servers.sh") + " " + args) { UseShellExecute = false }))
+                Assert.True(p.WaitForExit(30000) && p.ExitCode == 0, "servers.sh " + args);
+        }
+
+        class DHCPLines : DHCPCallbackHandler
+        {
+            public readonly List<string> Lines = new List<string>();
+            public override void OnDiscoverSuccess() => Lines.Add("discover");
+            public override void OnDiscoverFailure(string e) => Lines.Add("discover failed: " + e);
+            public override void OnOfferSuccess() => Lines.Add("offer");
+            public override void OnOfferFailure(string e) => Lines.Add("offer failed: " + e);
+            public override void OnRequestSuccess() => Lines.Add("request");
+            public override void OnRequestFailure(string e) => Lines.Add("request failed: " + e);
+            public override void OnAckSuccess() => Lines.Add("ack");
+            public override void OnAckFailure(string e) => Lines.Add("ack failed: " + e);
+        }
+
+        class ConfigLines : ConfigCallbackHandler
+        {
+            public readonly List<string> Lines = new List<string>();
+            public override void OnSendSuccess(string dest) => Lines.Add("sent to " + dest);
+            public override void OnSendFailure(string e) => Lines.Add("send failed: " + e);
+            public override void OnReceiveSuccess() => Lines.Add("received");
+            public override void OnReceiveFailure(string e) => Lines.Add("receive failed: " + e);
+        }
+
+        static string[] Dhcp()
+        {
+            DHCPLines lines = new DHCPLines();
+            bool passed = new DHCPTestWrapper(lines).PerformTest();
+            return lines.Lines.Append(passed.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void DhcpPassesDiscoverOfferRequestAck()
+        {
+            Assert.Equal(new[] { "discover", "offer", "request", "ack", "True" }, Tester.Run(Dhcp));
+        }
+
+        [Fact]
+        public void DhcpWithoutServerFailsAtTheOffer()
+        {
+            Servers("stop dnsmasq");
+            try
+            {
+                Assert.Equal(new[] { "discover", "offer failed: timeout", "False" }, Tester.Run(Dhcp));
+            }
+            finally
+            {
+                Servers("start dnsmasq");
+            }
+        }
+
+        [Fact]
+        public void ConfigurationNamesTheServersAndTakesTheStandaloneConfiguration()
+        {
+            string[] lines = Tester.Run(() =>
+            {
+                ConfigLines config_lines = new ConfigLines();
+                ConfigTestWrapper config = new ConfigTestWrapper(config_lines);
+                bool passed = config.PerformTest();
+                ConfigLines standalone_lines = new ConfigLines();
+                bool acknowledged = new SpotlightConfigTestWrapper(standalone_lines, config.GetConfigServerAddress()).PerformTest();
+                return new[] { ConfigurationManager.AppSettings["ConfigServer"], passed + " " + string.Join(", ", config_lines.Lines),
+                    config.GetBootServerAddress().port_.ToString(), acknowledged + " " + string.Join(", ", standalone_lines.Lines) };
+            });
+            Assert.Equal("True sent to " + lines[0] + ":7788, received", lines[1]);
+            Assert.Equal("69", lines[2]);
+            Assert.Equal(lines[1], lines[3]);
+        }
+
+        static string[] Images()
+        {
+            ConfigTestWrapper config = new ConfigTestWrapper(new ConfigLines());
+            config.PerformTest();
+            TFTPTestWrapper tftp = new TFTPTestWrapper(config.GetBootServerAddress());
+            string kernel, filesystem, firmware;
+            return new[] { tftp.RequestKernel(out kernel) + " " + kernel, tftp.RequestFilesystem(out filesystem) + " " + filesystem,
+                tftp.RequestFirmware(out firmware) + " " + firmware };
+        }
+
+        [Fact]
+        public void TftpReportsTheVersionEachImageHolds()
+        {
+            Assert.Equal(new[] { "True 1.0.7", "True 2.3.1", "True 4.12.0" }, Tester.Run(Images));
+        }
+
+        [Fact]
+        public void TftpErrorPacketGivesTheReason()
+        {
+            string image = Path.Combine(Bin, "../../stubs/tftp/firmware.img");
+            File.Move(image, image + ".away");
+            try
+            {
+                Assert.Matches("^False TFTP error 1: .*not found", Tester.Run(Images)[2]);
+            }
+            finally
+            {
+                File.Move(image + ".away", image);
+            }
+        }
+
+        static readonly string[] Steps = { "dhcp{0}", "config{0}1", "tftp{0}1", "config{0}2", "tftp{0}2" };
+        static readonly string Dhcp_lines = "- DHCPDISCOVER send success.\n- DHCPOFFER receive success.\n- DHCPREQUEST send success.\n- DHCPACK receive success.\n";
+        static readonly string Config_sent = "- Configuration send success to " + Tester.Run(() => new[] { ConfigurationManager.AppSettings["ConfigServer"] })[0] + ":7788.\n";
+
+        /// <summary>
+        /// Starts the program's Main, clicks "Begin Test", waits until the button comes back and gives
+        /// the button's text, then each step's box colour and label text.
+        /// </summary>
+        static string[] Chain()
+        {
+            Thread ui = new Thread(() => typeof(MainForm).Assembly.EntryPoint.Invoke(null, null));
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Form form = null;
+            for (int i = 0; i < 100 && (form == null || !form.IsHandleCreated); i++)
+            {
+                Thread.Sleep(100);
+                form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
+            }
+            Control button = form.Controls["test_button"];
+            Func<string[]> state = () => new[] { button.Enabled + " " + button.Text }.Concat(Steps.Select(step =>
+                form.Controls[string.Format(step, "Box")].BackColor.Name + " " + form.Controls[string.Format(step, "Label")].Text)).ToArray();
+            form.Invoke(new MethodInvoker(((Button)button).PerformClick));
+            string[] result = (string[])form.Invoke(state);
+            for (int i = 0; i < 600 && result[0] != "True Begin Test"; i++)
+            {
+                Thread.Sleep(100);
+                result = (string[])form.Invoke(state);
+            }
+            form.Invoke(new MethodInvoker(form.Close));
+            ui.Join(10000);
+            return result;
+        }
+
+        [Fact]
+        public void BeginTestTurnsAllFiveBoxesGreen()
+        {
+            Assert.Equal(new[] { "True Begin Test", "LimeGreen " + Dhcp_lines, "LimeGreen " + Config_sent + "- Configuration receive success.\n",
+                "LimeGreen - Kernel download success, version: 1.0.7.\n- Filesystem download success, version: 2.3.1.\n",
+                "LimeGreen " + Config_sent + "- Configuration receive success.\n", "LimeGreen - Firmware download success, version: 4.12.0.\n" },
+                NewSite().Run(Chain));
+        }
+
+        [Fact]
+        public void BeginTestStopsAtTheFirstFailure()
+        {
+            Servers("stop config");
+            try
+            {
+                Assert.Equal(new[] { "True Begin Test", "LimeGreen " + Dhcp_lines, "Red " + Config_sent + "- Configuration receive failed: timeout.\n",
+                    "LightGray ", "LightGray ", "LightGray " }, NewSite().Run(Chain));
+            }
+            finally
+            {
+                Servers("start config");
+            }
+        }
+    }
+}
