@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace BriveLio
 {
-    public partial class MainForm : Form
+    public partial class MainForm : Form, BriveLioConfigUI
     {
         public MainForm()
         {
@@ -18,6 +18,16 @@ namespace BriveLio
         {
             get { return is_design_mode; }
             set { is_design_mode = value; }
+        }
+
+        public int DashboardID
+        {
+            get { return 0; }
+        }
+
+        public void ShowError(string content)
+        {
+            MessageBox.Show(this, content, Text);
         }
 
         private void MainForm_Load(object sender, EventArgs e)
@@ -43,8 +53,10 @@ namespace BriveLio
             Modules.Server.DropCallback();
             Modules.Server.DropLogging();
 
-            // End the application (just in case something didn't terminate)
-            Application.Exit();
+            // End the application (just in case something didn't terminate). Application.Exit
+            // closes this form again, and Mono raises FormClosing for it: exit only once.
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+                Application.Exit();
         }
     }
 }

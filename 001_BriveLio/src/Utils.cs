@@ -276,5 +276,23 @@ namespace BriveLio
             }
             return 0;
         }
+
+        // Show an error message in an AngleIDConfig app. The dashID parameter tells which
+        // BriveLioConfigUI the error belongs to.
+        public static void ShowError(int dashID, string content)
+        {
+            // Each of the three forms whose DashboardID equals dashID shows the message. If none
+            // match, nothing is shown.
+            var error_fun = new Action<BriveLioConfigUI>(form =>
+            {
+                if (form.DashboardID == dashID)
+                {
+                    form.ShowError(content);
+                }
+            });
+            error_fun(Program.settings_form);
+            error_fun(Program.logs_form);
+            error_fun(Program.main_form);
+        } // end ShowError
     }
 }

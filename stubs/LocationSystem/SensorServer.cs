@@ -19,7 +19,7 @@
 //   FIRMWARE-FLASHED <MAC>  its boot firmware is stored (flashed where it had none)
 //   SOFTWARE-FLASHED <MAC>  its kernel and AngleID software are stored (flashed where it had none)
 //   NETWORK-STORED <MAC>    it stored the directive's address, gateway and netmask; it answers now
-// A reboot takes a sensor down for two steps; then it boots as above with a directive, without one
+// A reboot takes a sensor down for RebootTime; then it boots as above with a directive, without one
 // at its stored address (no messages), and with none stored it stays silent. Where two running
 // sensors share an address, the one that came up first answers.
 //
@@ -44,6 +44,10 @@ namespace LocationSystem
 
         // Milliseconds one boot step takes.
         public static int StepTime = 150;
+
+        // Milliseconds a rebooting sensor stays down before it boots: longer than the configuration
+        // tool's probe takes to come round its sensors, so that its list sees the reboot.
+        public static int RebootTime = 10000;
 
         // Milliseconds between two recipe states.
         const int StatePeriod = 200;
@@ -227,7 +231,7 @@ namespace LocationSystem
                 Sensor s = At(address);
                 if (s == null)
                     return false;
-                StartBoot(s, 2 * StepTime);
+                StartBoot(s, RebootTime);
                 return true;
             }
         }

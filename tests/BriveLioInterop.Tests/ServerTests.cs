@@ -109,6 +109,7 @@ namespace BriveLioInterop.Tests
 			IP directive = server.NetworkAssignments[7];
 			directive.send_dhcp_ = false;
 			server.StoreAddressDirectives(7, directive);
+			SensorServer.RebootTime = 300;
 			Assert.True(server.Reboot(Here));
 			Assert.False(server.ReadSensorState(Here));
 			Assert.True(WaitFor(() => server.ReadSensorState(Here)));
@@ -183,8 +184,9 @@ namespace BriveLioInterop.Tests
 
 			// With neither a directive nor a stored address the sensor stays silent after a reboot.
 			server.StoreAddressDirectives(7, new IP());
+			SensorServer.RebootTime = 300;
 			Assert.True(server.Reboot(Here));
-			Thread.Sleep(4 * SensorServer.StepTime);
+			Thread.Sleep(4 * SensorServer.RebootTime);
 			Assert.False(server.GetSensorNetworkAndSoftware(Here, stored));
 		}
 
