@@ -19,6 +19,7 @@ namespace BriveLio
 		/// </summary>
 		void SensorCombo_SelectedIndexChanged (object sender, EventArgs e)
 		{
+			SensorCombo.DroppedDown = false;
 			SensorCombo.DropDownStyle = ComboBoxStyle.Simple;
 			SensorCombo.Enabled = false;
 		}
