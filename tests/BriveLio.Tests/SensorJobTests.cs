@@ -146,7 +146,7 @@ namespace BriveLio.Tests
 					Assert.Equal(new[] { "127.0.0.41", "127.0.0.1", "255.0.0.0", Utils.INT2IP(Modules.Server.ConfigAddress(), ""), "1.0.2041", "1.0.2042" },
 					             new[] { text("address_value_label"), text("gateway_value_label"), text("netmask_value_label"),
 					                     text("config_value_label"), text("kernel_value_label"), text("angleid_value_label") });
-					Assert.EndsWith("second", text("uptime_value_label"));
+					Assert.Matches("^[0-9]+ seconds?$", text("uptime_value_label"));
 
 					// The software erase needs this tool's address as the stored config address, so it goes first.
 					App.Click(App.Find<Button>(panel, "drop_software_button"));
