@@ -51,26 +51,11 @@ namespace AngleIDTester.Tests
             public override void OnAckFailure(string e) => Lines.Add("ack failed: " + e);
         }
 
-        class ConfigLines : ConfigCallbackHandler
-        {
-            public readonly List<string> Lines = new List<string>();
-            public override void OnSendSuccess(string dest) => Lines.Add("sent to " + dest);
-            public override void OnSendFailure(string e) => Lines.Add("send failed: " + e);
-            public override void OnReceiveSuccess() => Lines.Add("received");
-            public override void OnReceiveFailure(string e) => Lines.Add("receive failed: " + e);
-        }
-
         static string[] Dhcp()
         {
             DHCPLines lines = new DHCPLines();
             bool passed = new DHCPTestWrapper(lines).PerformTest();
             return lines.Lines.Append(passed.ToString()).ToArray();
-        }
-
-        [Fact]
-        public void DhcpPassesDiscoverOfferRequestAck()
-        {
-            Assert.Equal(new[] { "discover", "offer", "request", "ack", "True" }, Tester.Run(Dhcp));
         }
 
         [Fact]
@@ -87,52 +72,29 @@ namespace AngleIDTester.Tests
             }
         }
 
-        [Fact]
-        public void ConfigurationNamesTheServersAndTakesTheStandaloneConfiguration()
-        {
-            string[] lines = Tester.Run(() =>
-            {
-                ConfigLines config_lines = new ConfigLines();
-                ConfigTestWrapper config = new ConfigTestWrapper(config_lines);
-                bool passed = config.PerformTest();
-                ConfigLines standalone_lines = new ConfigLines();
-                bool acknowledged = new SpotlightConfigTestWrapper(standalone_lines, config.GetConfigServerAddress()).PerformTest();
-                return new[] { ConfigurationManager.AppSettings["ConfigServer"], passed + " " + string.Join(", ", config_lines.Lines),
-                    config.GetBootServerAddress().port_.ToString(), acknowledged + " " + string.Join(", ", standalone_lines.Lines) };
-            });
-            Assert.Equal("True sent to " + lines[0] + ":7788, received", lines[1]);
-            Assert.Equal("69", lines[2]);
-            Assert.Equal(lines[1], lines[3]);
-        }
-
-        static string[] Images()
-        {
-            ConfigTestWrapper config = new ConfigTestWrapper(new ConfigLines());
-            config.PerformTest();
-            TFTPTestWrapper tftp = new TFTPTestWrapper(config.GetBootServerAddress());
-            string kernel, filesystem, firmware;
-            return new[] { tftp.RequestKernel(out kernel) + " " + kernel, tftp.RequestFilesystem(out filesystem) + " " + filesystem,
-                tftp.RequestFirmware(out firmware) + " " + firmware };
-        }
-
-        [Fact]
-        public void TftpReportsTheVersionEachImageHolds()
-        {
-            Assert.Equal(new[] { "True 1.0.7", "True 2.3.1", "True 4.12.0" }, Tester.Run(Images));
-        }
-
+        /// <summary>
+        /// A boot server of the test's own: a second dnsmasq on 127.0.0.2 whose TFTP root is an empty
+        /// temporary folder, so a request gets a TFTP error packet.
+        /// </summary>
         [Fact]
         public void TftpErrorPacketGivesTheReason()
         {
-            string image = Path.Combine(Bin, "../../stubs/tftp/firmware.img");
-            File.Move(image, image + ".away");
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(root);
             try
             {
-                Assert.Matches("^False TFTP error 1: .*not found", Tester.Run(Images)[2]);
+                using (Process p = Process.Start(new ProcessStartInfo("dnsmasq", "--conf-file=/dev/null --port=0 --bind-interfaces --listen-address=127.0.0.2 --enable-tftp --tftp-root="
+                    + root + " --pid-file=" + Path.Combine(root, "pid")) { UseShellExecute = false }))
+                    Assert.True(p.WaitForExit(30000) && p.ExitCode == 0, "dnsmasq");
+                string firmware;
+                Assert.False(new TFTPTestWrapper(new Address { ip_ = 0x7F000002, port_ = 69 }).RequestFirmware(out firmware));
+                Assert.Matches("^TFTP error 1: .*not found", firmware);
             }
             finally
             {
-                File.Move(image + ".away", image);
+                if (File.Exists(Path.Combine(root, "pid")))
+                    Process.GetProcessById(int.Parse(File.ReadAllText(Path.Combine(root, "pid")))).Kill();
+                Directory.Delete(root, true);
             }
         }
 

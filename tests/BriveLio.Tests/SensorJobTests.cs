@@ -190,20 +190,43 @@ namespace BriveLio.Tests
 		}
 
 		[Fact]
-		public void ClosingTheWindowDropsCallbacksAndStopsTheProbe()
+		public void ClosingTheWindowDropsTheRecipeCallbackAndStopsTheProbe()
 		{
-			App app = new App();
-			ListBox lines = (ListBox)Modules.Logging.Controls[0];
-			SensorViewer viewer = Modules.SensorViewer;
-			app.Dispose();
+			uint sensor = 0xA80001, address = Server.Address(127, 0, 0, 81);
+			App.Commission(sensor, 81);
+			Recipe recipe = new Recipe();
+			recipe.endpoint_.controller_ = Server.Address(127, 0, 0, 98);
+			recipe.endpoint_.port_ = 4000;
+			recipe.endpoint_.data_ = 81;
+			recipe.tag_ = 81;
+			recipe.id_ = 1;
+			recipe.sector0_.sensor_ = sensor;
+			Modules.Server.SetSensorState(address, new List<Recipe> { recipe }, new SortedDictionary<uint, uint>());
+			Modules.Server.CommitSensorState(address);
+			SensorViewer viewer;
+			using (App app = new App(sensor))
+			{
+				viewer = Modules.SensorViewer;
+				ListView recipes = App.Find<ListView>(Modules.RecipeList, "recipes");
+				Button tune = App.Find<Button>(Modules.RecipeList, "edit_recipe_button");
+				SectorViewer sector0 = App.Find<SectorViewer>(Modules.RecipeList.RecipeViewer, "Sector0");
+				Assert.True(app.Wait(() => Modules.RecipeList.SensorIsLoaded(sensor)));
+				// Tuning sets the recipe callback, as the program does; the readings show it is set.
+				app.Do(() =>
+				{
+					App.Find<TabControl>(app.Form, "tabs").SelectedIndex = 1;
+					App.Select(recipes, "81 / 0 digital tether");
+					App.Click(tune);
+				});
+				Assert.True(app.Wait(() => sector0.Azimuth.State.damped != 0));
+				// Finished Tuning: the callback stays set, and the closed viewer's timer tweaks no more.
+				app.Do(() => App.Click(tune));
+			}
 
 			Thread probe = (Thread)typeof(SensorViewer).GetField("status_thread_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
 			Assert.False(probe.IsAlive);
-			int count = lines.Items.Count;
-			Modules.Server.LogMessage("after close");
+			// A callback still set would reach the closed viewer, whose BeginInvoke throws without a window.
 			Modules.Server.CallCallback(new RecipeState());
-			Thread.Sleep(200);
-			Assert.Equal(count, lines.Items.Count);
 		}
 	}
 }

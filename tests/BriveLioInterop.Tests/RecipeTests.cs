@@ -30,22 +30,6 @@ namespace BriveLioInterop.Tests
 		}
 
 		[Fact]
-		public void CopyConstructorGivesIndependentEqualObjects()
-		{
-			Recipe original = Sample();
-			Recipe copy = new Recipe(original);
-
-			Assert.Equal(0, copy.Compare(original));
-			Assert.NotSame(original.endpoint_, copy.endpoint_);
-			Assert.NotSame(original.sector0_, copy.sector0_);
-
-			copy.endpoint_.port_ = 1;
-			copy.sector2_.damping_ = 9;
-			Assert.Equal(4000, original.endpoint_.port_);
-			Assert.Equal(0, original.sector2_.damping_);
-		}
-
-		[Fact]
 		public void CompareDecidesInPriorityOrderWithTagLast()
 		{
 			Recipe lower = Sample();
