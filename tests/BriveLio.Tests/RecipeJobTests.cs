@@ -157,7 +157,11 @@ namespace BriveLio.Tests
 			uint first = 0xA60001, second = 0xA60002;
 			App.Commission(first, 61);
 			App.Commission(second, 62);
-			Store(61, Make(70, 1, first));
+			// Limits the sensor's sweep passes through, so the light goes on and off whenever tuning starts.
+			Recipe recipe = Make(70, 1, first);
+			recipe.sector0_.azimuth1_ = 127;
+			recipe.sector0_.elevation1_ = 255;
+			Store(61, recipe);
 			using (App app = Start(first, second))
 			{
 				ListView recipes = Find<ListView>("recipes");
