@@ -14,7 +14,7 @@ namespace BriveLio.Tests
 			return Server.Address(127, 0, 0, host);
 		}
 
-		static Recipe Make(ushort data, ushort id, params uint[] sensors)
+		internal static Recipe Make(ushort data, ushort id, params uint[] sensors)
 		{
 			Recipe recipe = new Recipe();
 			recipe.endpoint_.controller_ = At(98);
@@ -31,7 +31,7 @@ namespace BriveLio.Tests
 		/// <summary>
 		/// Stores and commits the recipes on the sensor at the address, as the program writes them.
 		/// </summary>
-		static void Store(byte host, params Recipe[] recipes)
+		internal static void Store(byte host, params Recipe[] recipes)
 		{
 			Assert.True(Modules.Server.SetSensorState(At(host), new List<Recipe>(recipes), new SortedDictionary<uint, uint>()));
 			Assert.True(Modules.Server.CommitSensorState(At(host)));

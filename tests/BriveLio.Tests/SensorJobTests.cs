@@ -192,17 +192,9 @@ namespace BriveLio.Tests
 		[Fact]
 		public void ClosingTheWindowDropsTheRecipeCallbackAndStopsTheProbe()
 		{
-			uint sensor = 0xA80001, address = Server.Address(127, 0, 0, 81);
+			uint sensor = 0xA80001;
 			App.Commission(sensor, 81);
-			Recipe recipe = new Recipe();
-			recipe.endpoint_.controller_ = Server.Address(127, 0, 0, 98);
-			recipe.endpoint_.port_ = 4000;
-			recipe.endpoint_.data_ = 81;
-			recipe.tag_ = 81;
-			recipe.id_ = 1;
-			recipe.sector0_.sensor_ = sensor;
-			Modules.Server.SetSensorState(address, new List<Recipe> { recipe }, new SortedDictionary<uint, uint>());
-			Modules.Server.CommitSensorState(address);
+			RecipeJobTests.Store(81, RecipeJobTests.Make(81, 1, sensor));
 			SensorViewer viewer;
 			using (App app = new App(sensor))
 			{
