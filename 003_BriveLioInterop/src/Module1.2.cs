@@ -192,11 +192,11 @@ unsafe partial class Module1
 
     /// <summary>
     /// Fields are compared in a fixed order, and the first difference decides. The 16-bit
-    /// differences always fit in an int. The controller difference wraps in unchecked arithmetic.
+    /// differences always fit in an int. The 32-bit controller is compared, not subtracted.
     /// </summary>
     internal static int CompareEndpoints(Endpoint lhs, Endpoint rhs)
     {
-        int diff = unchecked((int)(lhs.controller_ - rhs.controller_));
+        int diff = lhs.controller_.CompareTo(rhs.controller_);
         if (diff != 0)
             return diff;
         diff = lhs.data_ - rhs.data_;
@@ -234,7 +234,7 @@ unsafe partial class Module1
         diff = lhs.rssi_ - rhs.rssi_;
         if (diff != 0)
             return diff;
-        return unchecked((int)(lhs.sensor_ - rhs.sensor_));
+        return lhs.sensor_.CompareTo(rhs.sensor_);
     }
 
     /// <summary>

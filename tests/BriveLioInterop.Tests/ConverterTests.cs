@@ -72,6 +72,10 @@ namespace BriveLioInterop.Tests
 			Assert.True(Module1.CompareEndpoints(a, b) > 0);
 			b.controller_ = 1;
 			Assert.True(Module1.CompareEndpoints(a, b) < 0);
+			// An address whose last byte is above 127 is the larger one.
+			a.controller_ = Server.Address(192, 168, 1, 200);
+			b.controller_ = Server.Address(192, 168, 1, 10);
+			Assert.True(Module1.CompareEndpoints(a, b) > 0);
 
 			Sector s = new Sector();
 			Sector t = new Sector();
