@@ -145,6 +145,10 @@ namespace BriveLio
                 test_button.Text = "Begin Test";
             }
             ));
+
+            // A step that threw ended the chain without a box or line of its own.
+            if (e.Error != null)
+                MessageBox.Show(this, e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -300,8 +304,8 @@ namespace BriveLio
         private void dhcpBox_Paint(object sender, PaintEventArgs e)
         {
             using (Font textFont = new Font("Arial", 14))
+            using (StringFormat textFormat = new StringFormat())
             {
-                StringFormat textFormat = new StringFormat();
                 textFormat.LineAlignment = StringAlignment.Center;
                 textFormat.Alignment = StringAlignment.Center;
                 e.Graphics.DrawString("DHCP Test", textFont, Brushes.Black, dhcpBox.ClientRectangle, textFormat);
@@ -311,8 +315,8 @@ namespace BriveLio
         private void configBox1_Paint(object sender, PaintEventArgs e)
         {
             using (Font textFont = new Font("Arial", 14))
+            using (StringFormat textFormat = new StringFormat())
             {
-                StringFormat textFormat = new StringFormat();
                 textFormat.LineAlignment = StringAlignment.Center;
                 textFormat.Alignment = StringAlignment.Center;
                 e.Graphics.DrawString("Configuration Test", textFont, Brushes.Black, dhcpBox.ClientRectangle, textFormat);
@@ -322,8 +326,8 @@ namespace BriveLio
         private void tftpBox1_Paint(object sender, PaintEventArgs e)
         {
             using (Font textFont = new Font("Arial", 14))
+            using (StringFormat textFormat = new StringFormat())
             {
-                StringFormat textFormat = new StringFormat();
                 textFormat.LineAlignment = StringAlignment.Center;
                 textFormat.Alignment = StringAlignment.Center;
                 e.Graphics.DrawString("Kernel/Filesystem Download Test", textFont, Brushes.Black, dhcpBox.ClientRectangle, textFormat);
@@ -333,8 +337,8 @@ namespace BriveLio
         private void configBox2_Paint(object sender, PaintEventArgs e)
         {
             using (Font textFont = new Font("Arial", 14))
+            using (StringFormat textFormat = new StringFormat())
             {
-                StringFormat textFormat = new StringFormat();
                 textFormat.LineAlignment = StringAlignment.Center;
                 textFormat.Alignment = StringAlignment.Center;
                 e.Graphics.DrawString("Standalone Configuration Test", textFont, Brushes.Black, dhcpBox.ClientRectangle, textFormat);
@@ -344,8 +348,8 @@ namespace BriveLio
         private void tftpBox2_Paint(object sender, PaintEventArgs e)
         {
             using (Font textFont = new Font("Arial", 14))
+            using (StringFormat textFormat = new StringFormat())
             {
-                StringFormat textFormat = new StringFormat();
                 textFormat.LineAlignment = StringAlignment.Center;
                 textFormat.Alignment = StringAlignment.Center;
                 e.Graphics.DrawString("Firmware Download Test", textFont, Brushes.Black, dhcpBox.ClientRectangle, textFormat);

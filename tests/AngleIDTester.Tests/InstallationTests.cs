@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BriveLio;
@@ -23,8 +24,8 @@ namespace AngleIDTester.Tests
         static readonly string Bin = Path.GetDirectoryName(typeof(InstallationTests).Assembly.Location);
         static readonly Site Tester = NewSite();
 
-        static Site NewSite() => (Site)AppDomain.CreateDomain("AngleIDTester", null,
-            new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(Bin, "AngleIDTester.exe.config") })
+        static Site NewSite(string config = "AngleIDTester.exe.config") => (Site)AppDomain.CreateDomain("AngleIDTester", null,
+            new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(Bin, config) })
             .CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
 
         public class Site : MarshalByRefObject
@@ -104,9 +105,10 @@ namespace AngleIDTester.Tests
 
         /// <summary>
         /// Starts the program's Main, clicks "Begin Test", waits until the button comes back and gives
-        /// the button's text, then each step's box colour and label text.
+        /// the button's text, then each step's box colour and label text; with message, then the
+        /// caption and text of the message box the run shows, which is then closed.
         /// </summary>
-        static string[] Chain()
+        static string[] Chain(bool message)
         {
             Thread ui = new Thread(() => typeof(MainForm).Assembly.EntryPoint.Invoke(null, null));
             ui.SetApartmentState(ApartmentState.STA);
@@ -121,6 +123,22 @@ namespace AngleIDTester.Tests
             Func<string[]> state = () => new[] { button.Enabled + " " + button.Text }.Concat(Steps.Select(step =>
                 form.Controls[string.Format(step, "Box")].BackColor.Name + " " + form.Controls[string.Format(step, "Label")].Text)).ToArray();
             form.Invoke(new MethodInvoker(((Button)button).PerformClick));
+            string shown = null;
+            if (message)
+            {
+                // The message box is modal: the window's controls stay disabled until it is closed.
+                Form box = null;
+                for (int i = 0; i < 300 && box == null; i++)
+                {
+                    Thread.Sleep(100);
+                    box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f != form);
+                }
+                if (box != null)
+                {
+                    shown = box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    box.Invoke(new MethodInvoker(box.Close));
+                }
+            }
             string[] result = (string[])form.Invoke(state);
             for (int i = 0; i < 600 && result[0] != "True Begin Test"; i++)
             {
@@ -129,7 +147,7 @@ namespace AngleIDTester.Tests
             }
             form.Invoke(new MethodInvoker(form.Close));
             ui.Join(10000);
-            return result;
+            return message ? result.Append(shown).ToArray() : result;
         }
 
         [Fact]
@@ -138,7 +156,7 @@ namespace AngleIDTester.Tests
             Assert.Equal(new[] { "True Begin Test", "LimeGreen " + Dhcp_lines, "LimeGreen " + Config_sent + "- Configuration receive success.\n",
                 "LimeGreen - Kernel download success, version: 1.0.7.\n- Filesystem download success, version: 2.3.1.\n",
                 "LimeGreen " + Config_sent + "- Configuration receive success.\n", "LimeGreen - Firmware download success, version: 4.12.0.\n" },
-                NewSite().Run(Chain));
+                NewSite().Run(() => Chain(false)));
         }
 
         [Fact]
@@ -148,11 +166,32 @@ namespace AngleIDTester.Tests
             try
             {
                 Assert.Equal(new[] { "True Begin Test", "LimeGreen " + Dhcp_lines, "Red " + Config_sent + "- Configuration receive failed: timeout.\n",
-                    "LightGray ", "LightGray ", "LightGray " }, NewSite().Run(Chain));
+                    "LightGray ", "LightGray ", "LightGray " }, NewSite().Run(() => Chain(false)));
             }
             finally
             {
                 Servers("start config");
+            }
+        }
+
+        /// <summary>
+        /// A DHCP server named by its host name is not an address: the first step throws, and the
+        /// error is shown.
+        /// </summary>
+        [Fact]
+        public void AnErrorThatEndsTheChainIsShown()
+        {
+            string config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(config, File.ReadAllText(Path.Combine(Bin, "AngleIDTester.exe.config"))
+                .Replace("\"DHCPServer\" value=\"127.0.0.1\"", "\"DHCPServer\" value=\"localhost\""));
+            try
+            {
+                Assert.Equal(new[] { "True Begin Test", "LightGray ", "LightGray ", "LightGray ", "LightGray ", "LightGray ",
+                    "AngleIDTester: An invalid IP address was specified." }, NewSite(config).Run(() => Chain(true)));
+            }
+            finally
+            {
+                File.Delete(config);
             }
         }
     }
