@@ -157,6 +157,7 @@ namespace BriveLio
 
                 DateTime now;
                 uint last_sensor;
+                uint address = 0;
                 try
                 {
                     mtx_.WaitOne();
@@ -183,6 +184,9 @@ namespace BriveLio
                             break;
                         }
                     }
+                    // The UI thread replaces and removes entries, so the address is read here.
+                    if (sensor != 0)
+                        address = connection_state_[sensor].address_;
                 }
                 finally
                 {
@@ -194,13 +198,14 @@ namespace BriveLio
                 if (sensor != 0)
                     f = new CommissioningParams();
                 if (sensor != 0)
-                    running = Modules.Server.GetSensorNetworkAndSoftware(connection_state_[sensor].address_, f);
+                    running = Modules.Server.GetSensorNetworkAndSoftware(address, f);
                 try
                 {
                     mtx_.WaitOne();
                     if (terminated_)
                         break;
-                    if (sensor != 0)
+                    // An entry removed or given a new address while it was polled keeps its state.
+                    if (sensor != 0 && connection_state_.ContainsKey(sensor) && connection_state_[sensor].address_ == address)
                     {
                         // Only changes are sent to the UI. running_ starts false, so a sensor that
                         // is down at its first poll raises no event.
@@ -236,9 +241,15 @@ namespace BriveLio
             foreach (var ka in assignments) // list of sensors running here with IP addresses (may or may not be operating yet ...)
             {
                 if (!licences.ContainsKey(ka.Key)) // if a licence has been lost, stop testing that sensor
+                {
+                    connection_state_.Remove(ka.Key);
                     continue;
+                }
                 if (ka.Value.address_ == 0) // some problem re config (zero IP)
+                {
+                    connection_state_.Remove(ka.Key);
                     continue;
+                }
                 if (connection_state_.ContainsKey(ka.Key))
                 {
                     if (connection_state_[ka.Key].address_ == ka.Value.address_)

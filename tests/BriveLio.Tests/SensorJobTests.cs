@@ -124,6 +124,12 @@ namespace BriveLio.Tests
 					Assert.Equal("", App.Row(list, "00:11:CE:A3:00:02").SubItems[1].Text);
 					Assert.False(Modules.SensorViewer.SensorIsRunning(impostor));
 				});
+				// The impostor is polled no more: the sensor at that address goes down and comes back,
+				// and the impostor is not taken for running.
+				Modules.Server.Reboot(address);
+				Assert.True(app.Wait(() => !Modules.SensorViewer.SensorIsRunning(sensor)));
+				Assert.True(app.Running(sensor));
+				Assert.False(app.Wait(() => Modules.SensorViewer.SensorIsRunning(impostor), 5000));
 			}
 		}
 
