@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Net;
 using Zaltario.BriveLioInterop;
@@ -94,14 +95,20 @@ namespace BriveLio
 
         // Check whether the given string is a valid tag.  Valid formats include
         // the empty string and a 64-bit hex number with optional colons, which
-        // is recognised by TAG2ID.  Reject the string if it is too short, or
-        // the produced tag does not survive a round trip through ID2TAG.
+        // is recognised by TAG2ID.  Reject the string if it is too short, has
+        // other characters or more than sixteen digits, or the produced tag
+        // does not survive a round trip through ID2TAG.
         public static bool ValidTag(string str)
         {
             if (str == "")
                 return true;
             // Sixteen characters is the length of a 64-bit tag written without colons.
             if (str.Length < 16)//shortest 64-bit tag without colons
+                return false;
+            // TAG2ID takes any character as a digit and drops digits past sixteen.
+            string digits = str.Replace(":", "");
+            ulong id;
+            if (digits.Length > 16 || !ulong.TryParse(digits, NumberStyles.AllowHexSpecifier, null, out id))
                 return false;
             // The round trip compares numbers, not strings, so case and colon placement in the
             // input do not matter.
@@ -173,9 +180,9 @@ namespace BriveLio
                 if (mac[i] == ':') continue;
 
                 uint digit; // From 0x0 to 0xF
-                if (mac[i] >= 'A' && mac[i] <= 'Z')
+                if (mac[i] >= 'A' && mac[i] <= 'F')
                     digit = (uint)(mac[i] - 'A' + 0xA);
-                else if (mac[i] >= 'a' && mac[i] <= 'z')
+                else if (mac[i] >= 'a' && mac[i] <= 'f')
                     digit = (uint)(mac[i] - 'a' + 0xa);
                 else if (mac[i] >= '0' && mac[i] <= '9')
                     digit = (uint)(mac[i] - '0');

@@ -34,6 +34,9 @@ namespace BriveLio.Tests
 			Assert.True(Utils.ValidTag(""));
 			Assert.True(Utils.ValidTag("0011ced400000001"));
 			Assert.False(Utils.ValidTag("0011ced4"));
+			// A character that is not a hex digit, or a seventeenth digit, makes it invalid.
+			Assert.False(Utils.ValidTag("0011ced40000000g"));
+			Assert.False(Utils.ValidTag("00:11:CE:D4:00:00:00:01:2"));
 		}
 
 		[Fact]
