@@ -576,6 +576,11 @@ namespace BriveLio
                                                  recipes, SensorAddressMap[sensor])
                    && Modules.Server.CommitSensorState(Modules.Server.AddressOf(sensor));
             Modules.SensorViewer.StatusCheckingEnabled = true;
+
+            // A sensor that did not take its recipes is no longer loaded, so the list marks it
+            // until it reports them again.
+            if (!success)
+                SensorRecipeNames.Remove(sensor);
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -108,6 +109,15 @@ namespace BriveLio.Tests
 				});
 				Assert.Equal(55, Stored(51)[0].endpoint_.data_);
 				Assert.Equal(55, Stored(52)[0].endpoint_.data_);
+
+				// A sensor that is down takes no recipe, and the list marks it.
+				app.Do(() =>
+				{
+					Modules.Server.Reboot(At(52));
+					Find<TextBox>("DataTextBox").Text = "56";
+					App.Click(update);
+					Assert.Equal(Color.Orange, App.Row(recipes, "56 / 0 digital tether").SubItems[4].ForeColor);
+				});
 			}
 		}
 
