@@ -159,15 +159,15 @@ namespace BriveLio
         void EnforceInvariants(ref ParameterState new_parameters )
         {
             // Enforce high - low >= 0
-            if (new_parameters.high - Parameters.hysteresis < new_parameters.low)
+            if (new_parameters.high - new_parameters.hysteresis < new_parameters.low)
             {
                 // Whichever end stayed put wins, and the moved end is pushed back to keep the
-                // current hysteresis gap. For example, with hysteresis 5 and high 130, dragging
+                // new hysteresis gap. For example, with hysteresis 5 and high 130, dragging
                 // low to 128 gives low 125. If both ends changed, no adjustment is made.
                 if (new_parameters.high == parameters.high)
-                    new_parameters.low = new_parameters.high - (int)Round(Parameters.hysteresis);
+                    new_parameters.low = new_parameters.high - (int)Round(new_parameters.hysteresis);
                 else if (new_parameters.low == parameters.low)
-                    new_parameters.high = new_parameters.low + (int)Round(Parameters.hysteresis);
+                    new_parameters.high = new_parameters.low + (int)Round(new_parameters.hysteresis);
             }
             // Clamping runs after the gap fix, so near 0 or 180 the gap can end up narrower than
             // the hysteresis.

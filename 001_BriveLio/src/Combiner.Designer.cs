@@ -10,6 +10,13 @@ namespace BriveLio
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                forward_hatch.Dispose();
+                backward_hatch.Dispose();
+                green_fill.Dispose();
+                red_fill.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -77,7 +77,7 @@ namespace BriveLio
                         // shows as "1.0.7" and kernel 0 as "none".
                         kernel_value_label.Text = sensorIsRunning ? (sensor.kernel != 0) ? "1.0." + sensor.kernel : "none" : "awaiting response";
                         angleid_value_label.Text = sensorIsRunning ? (sensor.fs != 0) ? "1.0." + sensor.fs : "none" : "awaiting response";
-                        uptime_value_label.Text = PrintUptime(sensor.uptime);
+                        uptime_value_label.Text = sensorIsRunning ? PrintUptime(sensor.uptime) : "awaiting response";
 
                         // Zero means the tool's address has not been fetched yet. It is fetched
                         // once and reused on later refreshes.
