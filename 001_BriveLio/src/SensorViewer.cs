@@ -76,6 +76,12 @@ namespace BriveLio
 
         public void SensorListRunningStatusHasChanged(List<uint> sensors, bool running)
         {
+            // The probe reports only changes against its own record, so that record follows too.
+            mtx_.WaitOne();
+            foreach (var sensor in sensors)
+                if (connection_state_.ContainsKey(sensor))
+                    connection_state_[sensor].running_ = running;
+            mtx_.ReleaseMutex();
             foreach(var sensor in sensors)
                 UpdateSensorStatus(sensor, running);
             UpdateListView();

@@ -164,7 +164,10 @@ namespace BriveLio.Tests
 
 					App.Row(list, "00:11:CE:A4:00:01").Selected = true;
 					App.Row(list, "00:11:CE:A4:00:02").Selected = true;
+					// A quick reboot, over before the probe comes round to them.
+					LocationSystem.SensorServer.RebootTime = 0;
 					App.Click(App.Find<Button>(panel, "reboot_button"));
+					LocationSystem.SensorServer.RebootTime = 10000;
 					Assert.False(Modules.SensorViewer.SensorIsRunning(first));
 					Assert.False(Modules.SensorViewer.SensorIsRunning(second));
 				});
