@@ -288,11 +288,11 @@ namespace BriveLio
         // BriveLioConfigUI the error belongs to.
         public static void ShowError(int dashID, string content)
         {
-            // Each of the three forms whose DashboardID equals dashID shows the message. If none
-            // match, nothing is shown.
+            // Each of the three forms that exists and whose DashboardID equals dashID shows the
+            // message. If none match, nothing is shown.
             var error_fun = new Action<BriveLioConfigUI>(form =>
             {
-                if (form.DashboardID == dashID)
+                if (form != null && form.DashboardID == dashID)
                 {
                     form.ShowError(content);
                 }
