@@ -137,6 +137,10 @@ namespace AngleIDTester.Tests
                 {
                     shown = box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                     box.Invoke(new MethodInvoker(box.Close));
+                    // The box's own loop ends a moment later and takes its handle with it. The window
+                    // is closed only after that, or that loop would take the window's quit message.
+                    for (int i = 0; i < 100 && box.IsHandleCreated; i++)
+                        Thread.Sleep(100);
                 }
             }
             string[] result = (string[])form.Invoke(state);
