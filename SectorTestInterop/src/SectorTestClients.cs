@@ -1,4 +1,4 @@
-// The test clients behind the wrappers in UThread/SectorTestInterop.cs, as managed code: DHCP as RFC 2131
+// The test clients behind the wrappers in SectorTestInterop.cs, as managed code: DHCP as RFC 2131
 // says, the configuration exchange (documented beside its server's stand-in, stubs/ConfigServer/ConfigServer.cs)
 // and TFTP read requests as RFC 1350 says. They call their handler directly; Module1's Notify* glue serves
 // native clients.
