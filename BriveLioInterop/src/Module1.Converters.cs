@@ -20,7 +20,7 @@ unsafe partial class Module1
 
     internal static uint AddressToUInt(UIO.Address* address)
     {
-        return (uint)(*(int*)address);
+        return *(uint*)address;
     }
 
     internal static int GetSearchTypeValue(ULocationSystem.SensorCNCSearchType* searchType)
@@ -68,7 +68,7 @@ unsafe partial class Module1
         managed.elevation0_ = *((byte*)native + 8);
         managed.elevation1_ = *((byte*)native + 9);
         managed.damping_ = *((byte*)native + 4);
-        managed.sensor_ = (uint)(*(int*)native);
+        managed.sensor_ = *(uint*)native;
         managed.rssi_ = *((byte*)native + 5);
     }
 
@@ -83,7 +83,7 @@ unsafe partial class Module1
         ToManagedSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 28), managed.sector1_);
         ToManagedSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 40), managed.sector2_);
         managed.id_ = *(ushort*)((byte*)native + 64);
-        managed.tag_ = (ulong)(*(long*)((byte*)native + 56));
+        managed.tag_ = *(ulong*)((byte*)native + 56);
         managed.timeout_ = *((byte*)native + 67);
         managed.mode_ = *((byte*)native + 66);
     }
@@ -91,7 +91,7 @@ unsafe partial class Module1
     /// <summary>
     /// Appends to the list without clearing it. Entries already in the list are kept.
     /// </summary>
-    internal static void ToManagedRecipeList(std.dk* native, List<Recipe> managed)
+    internal static void ToManagedRecipeList(std.RecipeVector* native, List<Recipe> managed)
     {
         // The count is read again on every pass from the native vector bounds.
         for (uint index = 0u; index < RecipeCount(native); index++)
@@ -122,7 +122,7 @@ unsafe partial class Module1
         *((byte*)native + 8) = managed.elevation0_;
         *((byte*)native + 9) = managed.elevation1_;
         *((byte*)native + 4) = managed.damping_;
-        *(int*)native = (int)managed.sensor_;
+        *(uint*)native = managed.sensor_;
         *((byte*)native + 5) = managed.rssi_;
     }
 
@@ -136,7 +136,7 @@ unsafe partial class Module1
         ToNativeSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 28), managed.sector1_);
         ToNativeSector((ULocationSystem.Spotlight.Sector*)((byte*)native + 40), managed.sector2_);
         *(ushort*)((byte*)native + 64) = managed.id_;
-        *(long*)((byte*)native + 56) = (long)managed.tag_;
+        *(ulong*)((byte*)native + 56) = managed.tag_;
         *((byte*)native + 67) = managed.timeout_;
         *((byte*)native + 66) = managed.mode_;
     }
@@ -244,7 +244,7 @@ unsafe partial class Module1
     {
         RecipeState managedState = new RecipeState();
         ToManagedRecipeState(state, managedState);
-        GetServerHandleTarget((es*)((byte*)manager + 4)).CallCallback(managedState);
+        GetServerHandleTarget((ServerHandle*)((byte*)manager + 4)).CallCallback(managedState);
     }
 
     internal static void ForwardLogMessage(LoggingManager* manager, std.StateBlock* message)
@@ -252,19 +252,19 @@ unsafe partial class Module1
         // Copies the native text before handing it on. Later changes to the native string do not
         // affect the logged message.
         string text = new string(StringCStr(message));
-        GetServerHandleTarget((es*)((byte*)manager + 4)).LogMessage(text);
+        GetServerHandleTarget((ServerHandle*)((byte*)manager + 4)).LogMessage(text);
     }
 
     /// <summary>
     /// The vector holds begin at byte 12 and end at byte 16, with 72-byte elements. For example, a
     /// 144-byte span gives 2.
     /// </summary>
-    internal static uint RecipeCount(std.dk* recipes)
+    internal static uint RecipeCount(std.RecipeVector* recipes)
     {
         return (uint)((*(int*)((byte*)recipes + 16) - *(int*)((byte*)recipes + 12)) / 72);
     }
 
-    internal static ULocationSystem.Spotlight.Recipe* RecipeAt(std.dk* recipes, uint index)
+    internal static ULocationSystem.Spotlight.Recipe* RecipeAt(std.RecipeVector* recipes, uint index)
     {
         if (index >= RecipeCount(recipes))
         {
@@ -277,13 +277,13 @@ unsafe partial class Module1
     /// <summary>
     /// Allocates a handle with no target yet. Each one must be released by FreeServerHandle.
     /// </summary>
-    internal static es* AllocServerHandle(es* handle)
+    internal static ServerHandle* AllocServerHandle(ServerHandle* handle)
     {
         *(int*)handle = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return handle;
     }
 
-    internal static void FreeServerHandle(es* handle)
+    internal static void FreeServerHandle(ServerHandle* handle)
     {
         // The stored slot is zeroed after freeing.
         GCHandle target = GCHandle.FromIntPtr(new IntPtr(*(int*)handle));
@@ -291,7 +291,7 @@ unsafe partial class Module1
         *(int*)handle = 0;
     }
 
-    internal static es* SetServerHandleTarget(es* handle, Server server)
+    internal static ServerHandle* SetServerHandleTarget(ServerHandle* handle, Server server)
     {
         GCHandle target = GCHandle.FromIntPtr(new IntPtr(*(int*)handle));
         // Swapping the target keeps the same handle value in the native slot.
@@ -299,7 +299,7 @@ unsafe partial class Module1
         return handle;
     }
 
-    internal static Server GetServerHandleTarget(es* handle)
+    internal static Server GetServerHandleTarget(ServerHandle* handle)
     {
         GCHandle target = GCHandle.FromIntPtr(new IntPtr(*(int*)handle));
         return (Server)target.Target;

@@ -94,7 +94,7 @@ namespace std {
   [System.Runtime.CompilerServices.NativeCppClass]
   [Microsoft.VisualC.MiscellaneousBits(64)]
   [Microsoft.VisualC.DebugInfoInPDB]
-  internal struct dk {
+  internal struct RecipeVector {
   }
 }
 /// <summary>
@@ -104,7 +104,7 @@ namespace std {
 [System.Runtime.CompilerServices.NativeCppClass]
 [Microsoft.VisualC.MiscellaneousBits(64)]
 [Microsoft.VisualC.DebugInfoInPDB]
-internal struct es {
+internal struct ServerHandle {
 }
 /// <summary>
 /// Forwards recipe states to the Server whose handle sits at byte 4.

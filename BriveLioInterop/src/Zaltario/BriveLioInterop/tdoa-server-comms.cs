@@ -169,15 +169,15 @@ namespace Zaltario.BriveLioInterop
                 return diff;
             
             // The ushort and byte fields promote to int, so subtracting them cannot overflow.
-            diff = (int)(id_ - other.id_);
+            diff = id_ - other.id_;
             if(diff != 0)
                 return diff;
             
-            diff = (int)(mode_ - other.mode_);
+            diff = mode_ - other.mode_;
             if(diff != 0)
                 return diff;
             
-            diff = (int)(timeout_ - other.timeout_);
+            diff = timeout_ - other.timeout_;
             if(diff != 0)
                 return diff;
             
@@ -239,7 +239,7 @@ namespace Zaltario.BriveLioInterop
 				if (callback_manager_ == null)
 				{
 					callback_manager_ = (CallbackManager*)Marshal.AllocHGlobal(sizeof(CallbackManager));
-					Module1.SetServerHandleTarget(Module1.AllocServerHandle((es*)((byte*)callback_manager_ + 4)), this);
+					Module1.SetServerHandleTarget(Module1.AllocServerHandle((ServerHandle*)((byte*)callback_manager_ + 4)), this);
 				}
 			}
 		}
@@ -251,7 +251,7 @@ namespace Zaltario.BriveLioInterop
 				callback_ = null;
 				if (callback_manager_ != null)
 				{
-					Module1.FreeServerHandle((es*)((byte*)callback_manager_ + 4));
+					Module1.FreeServerHandle((ServerHandle*)((byte*)callback_manager_ + 4));
 					Marshal.FreeHGlobal((IntPtr)callback_manager_);
 					callback_manager_ = null;
 				}
@@ -302,8 +302,7 @@ namespace Zaltario.BriveLioInterop
         /// </summary>
         public static uint Address(int a, int b, int c, int d)
         {
-            uint address = 0;
-            address = (uint)d;
+            uint address = (uint)d;
             address <<= 8;
 
             address += (uint)c;
@@ -536,8 +535,7 @@ namespace Zaltario.BriveLioInterop
 			if (!address_directives_.ContainsKey(sensor))
 				return 0;
 
-			IP asgn = address_directives_[sensor];
-			return asgn.address_;
+			return address_directives_[sensor].address_;
         }
 
         // Mesc support
