@@ -247,7 +247,7 @@ unsafe partial class Module1
         GetServerHandleTarget((ServerHandle*)((byte*)manager + 4)).CallCallback(managedState);
     }
 
-    internal static void ForwardLogMessage(LoggingManager* manager, std.StateBlock* message)
+    internal static void ForwardLogMessage(LoggingManager* manager, std.basic_string* message)
     {
         // Copies the native text before handing it on. Later changes to the native string do not
         // affect the logged message.
@@ -310,7 +310,7 @@ unsafe partial class Module1
         return (ulong)(*(long*)time);
     }
 
-    internal static void WriteAnsiString(string s, std.StateBlock* os)
+    internal static void WriteAnsiString(string s, std.basic_string* os)
     {
         // The ANSI buffer is freed right after assignment, so AssignString must not keep the
         // pointer.

@@ -21,7 +21,7 @@ unsafe partial class Module1
     [DllImport("BriveLioInterop.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern sbyte* StringCStr(std.StateBlock* str);
+    public static extern sbyte* StringCStr(std.basic_string* str);
 
     /// <summary>
     /// Replaces the native string's contents with the given null-terminated text.
@@ -29,7 +29,7 @@ unsafe partial class Module1
     [DllImport("BriveLioInterop.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern std.StateBlock* AssignString(std.StateBlock* str, sbyte* text);
+    public static extern std.basic_string* AssignString(std.basic_string* str, sbyte* text);
 
     /// <summary>
     /// Reads the port part of a native address. The controller part is read separately by

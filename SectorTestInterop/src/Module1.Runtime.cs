@@ -185,8 +185,8 @@ internal partial class Module1
 	internal static unsafe void DestroyStringValue(std.StringSetValue* value)
 	{
 		// The key string is at offset 0 and the value string at 28.
-		DestroyString((std.StateBlock*)value);
-		DestroyString((std.StateBlock*)((nint)value + 28));
+		DestroyString((std.basic_string*)value);
+		DestroyString((std.basic_string*)((nint)value + 28));
 	}
 
 	internal static unsafe UIO.InterfaceInfo* AllocateInterfaceArray(uint count, int hint)
@@ -194,7 +194,7 @@ internal partial class Module1
 		return (UIO.InterfaceInfo*)@new(count * 68u);
 	}
 
-	internal static unsafe void DestroyInterfaceElements(UIO.InterfaceInfo* first, UIO.InterfaceInfo* last, std.Token* allocator)
+	internal static unsafe void DestroyInterfaceElements(UIO.InterfaceInfo* first, UIO.InterfaceInfo* last, std.InterfaceAllocator* allocator)
 	{
 		// Interface records hold no owned memory, so destroying them releases nothing.
 	}
@@ -214,7 +214,7 @@ internal partial class Module1
 		return (byte*)@new(count);
 	}
 
-	internal static unsafe void DestroyByteElements(byte* first, byte* last, std.Ticket* allocator)
+	internal static unsafe void DestroyByteElements(byte* first, byte* last, std.ByteAllocator* allocator)
 	{
 		// Bytes hold no owned memory, so destroying them releases nothing.
 	}
@@ -229,7 +229,7 @@ internal partial class Module1
 		return dest + count;
 	}
 
-	internal static unsafe byte* UninitializedCopyByteRange(byte* first, byte* last, byte* dest, std.Ticket* allocator)
+	internal static unsafe byte* UninitializedCopyByteRange(byte* first, byte* last, byte* dest, std.ByteAllocator* allocator)
 	{
 		return CopyByteRange(first, last, dest);
 	}
@@ -269,7 +269,7 @@ internal partial class Module1
 	/// Native string layout, 28 bytes: the text at 4 (inline while the capacity at 24 is below 16,
 	/// else a pointer to it there), the length at 20 and the capacity at 24.
 	/// </summary>
-	internal static unsafe std.StateBlock* CopyString(std.StateBlock* target, std.StateBlock* source)
+	internal static unsafe std.basic_string* CopyString(std.basic_string* target, std.basic_string* source)
 	{
 		uint length = *(uint*)((nint)source + 20);
 		byte* from = *(uint*)((nint)source + 24) < 16u ? (byte*)((nint)source + 4) : (byte*)*(int*)((nint)source + 4);
@@ -287,7 +287,7 @@ internal partial class Module1
 		return target;
 	}
 
-	internal static unsafe void DestroyString(std.StateBlock* target)
+	internal static unsafe void DestroyString(std.basic_string* target)
 	{
 		if (*(uint*)((nint)target + 24) >= 16u)
 		{
@@ -315,17 +315,17 @@ internal partial class Module1
 		return target;
 	}
 
-	internal static unsafe std.Ticket* CopyTicket(std.Ticket* target, std.Ticket* source)
+	internal static unsafe std.ByteAllocator* CopyByteAllocator(std.ByteAllocator* target, std.ByteAllocator* source)
 	{
 		return target;
 	}
 
-	internal static unsafe std.Cell* CopyCell(std.Cell* target, std.Cell* source)
+	internal static unsafe std.StringSetValueAllocator* CopyStringSetValueAllocator(std.StringSetValueAllocator* target, std.StringSetValueAllocator* source)
 	{
 		return target;
 	}
 
-	internal static unsafe std.Token* CopyToken(std.Token* target, std.Token* source)
+	internal static unsafe std.InterfaceAllocator* CopyInterfaceAllocator(std.InterfaceAllocator* target, std.InterfaceAllocator* source)
 	{
 		return target;
 	}
@@ -335,7 +335,7 @@ internal partial class Module1
 		return target;
 	}
 
-	internal static unsafe std.Marker* CopyMarker(std.Marker* target, std.Marker* source)
+	internal static unsafe std.AddressAllocator* CopyAddressAllocator(std.AddressAllocator* target, std.AddressAllocator* source)
 	{
 		return target;
 	}

@@ -117,7 +117,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	public unsafe static extern sbyte* GetCString(std.StateBlock* text);
+	public unsafe static extern sbyte* GetCString(std.basic_string* text);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -176,7 +176,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public unsafe static extern bool StringLessThan(std.StateBlock* left, std.StateBlock* right);
+	public unsafe static extern bool StringLessThan(std.basic_string* left, std.basic_string* right);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -268,17 +268,17 @@ internal partial class Module1
 		exitPending = default(bool);
 	}
 
-	internal static void ResetProgressB()
+	internal static void ResetStartupProgressB()
 	{
 		startupProgressB = default(CrtImplementationDetails.Progress.State);
 	}
 
-	internal static void ResetProgressC()
+	internal static void ResetVcclritProgress()
 	{
 		vcclritProgress = default(CrtImplementationDetails.Progress.State);
 	}
 
-	internal static void ResetProgressD()
+	internal static void ResetStartupProgressC()
 	{
 		startupProgressC = default(CrtImplementationDetails.Progress.State);
 	}
@@ -831,14 +831,14 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.StateBlock* GetNodeKey(StringNode* _Pnode)
+	internal static unsafe std.basic_string* GetNodeKey(StringNode* _Pnode)
 	{
-		std.StateBlock* result = ToKey(GetNodeValue(_Pnode));
+		std.basic_string* result = ToKey(GetNodeValue(_Pnode));
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool CompareKeys(std.StringLess* comparer, std.StateBlock* _Left, std.StateBlock* _Right)
+	internal static unsafe bool CompareKeys(std.StringLess* comparer, std.basic_string* _Left, std.basic_string* _Right)
 	{
 		bool result = StringLessThan(_Left, _Right);
 		return result;
@@ -867,7 +867,7 @@ internal partial class Module1
 			}
 			else
 			{
-				*(UIO.InterfaceInfo**)((nint)list + 12) = AllocateInterfaces((std.Token*)((nint)list + 8), _Capacity);
+				*(UIO.InterfaceInfo**)((nint)list + 12) = AllocateInterfaces((std.InterfaceAllocator*)((nint)list + 8), _Capacity);
 				*(int*)((nint)list + 16) = *(int*)((nint)list + 12);
 				*(int*)((nint)list + 20) = *(int*)((nint)list + 12) + (int)_Capacity * 68;
 			}
@@ -885,7 +885,7 @@ internal partial class Module1
 			// Live elements from begin to end are destroyed, then the whole capacity from begin to
 			// the capacity end is released.
 			DestroyInterfaceRange(list, *(UIO.InterfaceInfo**)((nint)list + 12), *(UIO.InterfaceInfo**)((nint)list + 16));
-			DeallocateInterfaces((std.Token*)((nint)list + 8), *(UIO.InterfaceInfo**)((nint)list + 12), (uint)((*(int*)((nint)list + 20) - *(int*)((nint)list + 12)) / 68));
+			DeallocateInterfaces((std.InterfaceAllocator*)((nint)list + 8), *(UIO.InterfaceInfo**)((nint)list + 12), (uint)((*(int*)((nint)list + 20) - *(int*)((nint)list + 12)) / 68));
 		}
 
 		*(int*)((nint)list + 12) = 0;
@@ -966,7 +966,7 @@ internal partial class Module1
 		*(int*)((nint)tree + 28) = 0;
 	}
 
-	internal static unsafe StringNode* FindLowerBound(std.StringSet* tree, std.StateBlock* _Keyval)
+	internal static unsafe StringNode* FindLowerBound(std.StringSet* tree, std.basic_string* _Keyval)
 	{
 		StringNode* ptr = *Root(tree);
 		StringNode* ptr2 = *(StringNode**)((nint)tree + 24);
@@ -989,9 +989,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.StateBlock* ToKey(std.StringSetValue* _Val)
+	internal static unsafe std.basic_string* ToKey(std.StringSetValue* _Val)
 	{
-		std.StateBlock* result = (std.StateBlock*)_Val;
+		std.basic_string* result = (std.basic_string*)_Val;
 		return result;
 	}
 
@@ -1002,21 +1002,21 @@ internal partial class Module1
 
 	internal static unsafe uint GetMaxAllocationCount(std.InterfaceList* list)
 	{
-		uint result = GetMaxNodeCount((std.Token*)((nint)list + 8));
+		uint result = GetMaxNodeCount((std.InterfaceAllocator*)((nint)list + 8));
 		return result;
 	}
 
 	internal static unsafe void DestroyInterfaceRange(std.InterfaceList* list, UIO.InterfaceInfo* _First, UIO.InterfaceInfo* _Last)
 	{
-		DestroyInterfaceElements(_First, _Last, (std.Token*)((nint)list + 8));
+		DestroyInterfaceElements(_First, _Last, (std.InterfaceAllocator*)((nint)list + 8));
 	}
 
-	internal static unsafe void DeallocateInterfaces(std.Token* allocator, UIO.InterfaceInfo* _Ptr, uint count)
+	internal static unsafe void DeallocateInterfaces(std.InterfaceAllocator* allocator, UIO.InterfaceInfo* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe UIO.InterfaceInfo* AllocateInterfaces(std.Token* allocator, uint _Count)
+	internal static unsafe UIO.InterfaceInfo* AllocateInterfaces(std.InterfaceAllocator* allocator, uint _Count)
 	{
 		UIO.InterfaceInfo* result = AllocateInterfaceArray(_Count, 0);
 		return result;
@@ -1056,7 +1056,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe uint GetMaxNodeCount(std.Token* allocator)
+	internal static unsafe uint GetMaxNodeCount(std.InterfaceAllocator* allocator)
 	{
 		// A fixed upper limit. The conditional makes sure the result is never 0.
 		uint count = 63161283u;
@@ -1232,7 +1232,7 @@ internal partial class Module1
 		DestroyStringValue((std.StringSetValue*)((nint)node + 12));
 	}
 
-	internal static unsafe uint GetMaxStringCount(std.Cell* allocator)
+	internal static unsafe uint GetMaxStringCount(std.StringSetValueAllocator* allocator)
 	{
 		uint count = 76695844u;
 		uint result = 0u < count ? count : 1u;
@@ -1365,7 +1365,7 @@ internal partial class Module1
 				if (*(int*)((nint)target + 12) != 0)
 				{
 					DestroyByteRange(target, *(byte**)((nint)target + 12), *(byte**)((nint)target + 16));
-					DeallocateBytes((std.Ticket*)((nint)target + 8), *(byte**)((nint)target + 12), (uint)(*(int*)((nint)target + 20) - *(int*)((nint)target + 12)));
+					DeallocateBytes((std.ByteAllocator*)((nint)target + 8), *(byte**)((nint)target + 12), (uint)(*(int*)((nint)target + 20) - *(int*)((nint)target + 12)));
 				}
 
 				if (ReserveContainer(target, GetContainerLength(_Right)))
@@ -1471,7 +1471,7 @@ internal partial class Module1
 			}
 			else
 			{
-				*(byte**)((nint)vector + 12) = AllocateBytes((std.Ticket*)((nint)vector + 8), _Capacity);
+				*(byte**)((nint)vector + 12) = AllocateBytes((std.ByteAllocator*)((nint)vector + 8), _Capacity);
 				*(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
 				*(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity;
 			}
@@ -1484,21 +1484,21 @@ internal partial class Module1
 
 	internal static unsafe void DestroyByteRange(std.ByteVector* vector, byte* _First, byte* _Last)
 	{
-		DestroyByteElements(_First, _Last, (std.Ticket*)((nint)vector + 8));
+		DestroyByteElements(_First, _Last, (std.ByteAllocator*)((nint)vector + 8));
 	}
 
-	internal static unsafe void DeallocateBytes(std.Ticket* allocator, byte* _Ptr, uint count)
+	internal static unsafe void DeallocateBytes(std.ByteAllocator* allocator, byte* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
 	internal static unsafe uint GetByteMaxSize(std.ByteVector* vector)
 	{
-		uint result = GetMaxSize((std.Ticket*)((nint)vector + 8));
+		uint result = GetMaxSize((std.ByteAllocator*)((nint)vector + 8));
 		return result;
 	}
 
-	internal static unsafe byte* AllocateBytes(std.Ticket* allocator, uint _Count)
+	internal static unsafe byte* AllocateBytes(std.ByteAllocator* allocator, uint _Count)
 	{
 		byte* result = AllocateByteArray(_Count, 0);
 		return result;
@@ -1506,11 +1506,11 @@ internal partial class Module1
 
 	internal static unsafe byte* UninitializedCopyBytes(std.ByteVector* vector, byte* _First, byte* _Last, byte* _Ptr)
 	{
-		byte* result = UninitializedCopyByteRange(_First, _Last, _Ptr, (std.Ticket*)((nint)vector + 8));
+		byte* result = UninitializedCopyByteRange(_First, _Last, _Ptr, (std.ByteAllocator*)((nint)vector + 8));
 		return result;
 	}
 
-	internal static unsafe uint GetMaxSize(std.Ticket* allocator)
+	internal static unsafe uint GetMaxSize(std.ByteAllocator* allocator)
 	{
 		uint count = uint.MaxValue;
 		uint result = 0u < count ? count : 1u;
@@ -1563,7 +1563,7 @@ internal partial class Module1
 		*SetRightmost(set) = *(AddressNode**)((nint)set + 24);
 	}
 
-	internal static unsafe uint GetMaxSetCount(std.Marker* allocator)
+	internal static unsafe uint GetMaxSetCount(std.AddressAllocator* allocator)
 	{
 		uint count = 536870911u;
 		uint result = 0u < count ? count : 1u;
@@ -1624,65 +1624,65 @@ internal partial class Module1
 	{
 		// The managed handler is reached through the GCHandle stored at offset 4 of the native
 		// wrapper. Error strings are copied into managed strings before the call.
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnDiscoverSuccess();
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnDiscoverSuccess();
 	}
 
-	internal static unsafe void NotifyDiscoverFailure(Native.DHCPCallbackWrapper* wrapper, std.StateBlock* error_string)
+	internal static unsafe void NotifyDiscoverFailure(Native.DHCPCallbackWrapper* wrapper, std.basic_string* error_string)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnDiscoverFailure(new string(GetCString(error_string)));
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnDiscoverFailure(new string(GetCString(error_string)));
 	}
 
 	internal static unsafe void NotifyOfferSuccess(Native.DHCPCallbackWrapper* wrapper)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnOfferSuccess();
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnOfferSuccess();
 	}
 
-	internal static unsafe void NotifyOfferFailure(Native.DHCPCallbackWrapper* wrapper, std.StateBlock* error_string)
+	internal static unsafe void NotifyOfferFailure(Native.DHCPCallbackWrapper* wrapper, std.basic_string* error_string)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnOfferFailure(new string(GetCString(error_string)));
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnOfferFailure(new string(GetCString(error_string)));
 	}
 
 	internal static unsafe void NotifyRequestSuccess(Native.DHCPCallbackWrapper* wrapper)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnRequestSuccess();
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnRequestSuccess();
 	}
 
-	internal static unsafe void NotifyRequestFailure(Native.DHCPCallbackWrapper* wrapper, std.StateBlock* error_string)
+	internal static unsafe void NotifyRequestFailure(Native.DHCPCallbackWrapper* wrapper, std.basic_string* error_string)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnRequestFailure(new string(GetCString(error_string)));
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnRequestFailure(new string(GetCString(error_string)));
 	}
 
 	internal static unsafe void NotifyAckSuccess(Native.DHCPCallbackWrapper* wrapper)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnAckSuccess();
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnAckSuccess();
 	}
 
-	internal static unsafe void NotifyAckFailure(Native.DHCPCallbackWrapper* wrapper, std.StateBlock* error_string)
+	internal static unsafe void NotifyAckFailure(Native.DHCPCallbackWrapper* wrapper, std.basic_string* error_string)
 	{
-		GetDHCPHandler((Flag*)((nint)wrapper + 4)).OnAckFailure(new string(GetCString(error_string)));
+		GetDHCPHandler((DHCPHandle*)((nint)wrapper + 4)).OnAckFailure(new string(GetCString(error_string)));
 	}
 
-	internal static unsafe void NotifySendSuccess(Native.ConfigCallbackWrapper* wrapper, std.StateBlock* dest)
+	internal static unsafe void NotifySendSuccess(Native.ConfigCallbackWrapper* wrapper, std.basic_string* dest)
 	{
-		GetConfigHandler((Tag*)((nint)wrapper + 4)).OnSendSuccess(new string(GetCString(dest)));
+		GetConfigHandler((ConfigHandle*)((nint)wrapper + 4)).OnSendSuccess(new string(GetCString(dest)));
 	}
 
-	internal static unsafe void NotifySendFailure(Native.ConfigCallbackWrapper* wrapper, std.StateBlock* error_string)
+	internal static unsafe void NotifySendFailure(Native.ConfigCallbackWrapper* wrapper, std.basic_string* error_string)
 	{
-		GetConfigHandler((Tag*)((nint)wrapper + 4)).OnSendFailure(new string(GetCString(error_string)));
+		GetConfigHandler((ConfigHandle*)((nint)wrapper + 4)).OnSendFailure(new string(GetCString(error_string)));
 	}
 
 	internal static unsafe void NotifyReceiveSuccess(Native.ConfigCallbackWrapper* wrapper)
 	{
-		GetConfigHandler((Tag*)((nint)wrapper + 4)).OnReceiveSuccess();
+		GetConfigHandler((ConfigHandle*)((nint)wrapper + 4)).OnReceiveSuccess();
 	}
 
-	internal static unsafe void NotifyReceiveFailure(Native.ConfigCallbackWrapper* wrapper, std.StateBlock* error_string)
+	internal static unsafe void NotifyReceiveFailure(Native.ConfigCallbackWrapper* wrapper, std.basic_string* error_string)
 	{
-		GetConfigHandler((Tag*)((nint)wrapper + 4)).OnReceiveFailure(new string(GetCString(error_string)));
+		GetConfigHandler((ConfigHandle*)((nint)wrapper + 4)).OnReceiveFailure(new string(GetCString(error_string)));
 	}
 
-	internal static unsafe Flag* AllocDHCPHandle(Flag* handle, Zaltario.SectorTestInterop.DHCPCallbackHandler handler)
+	internal static unsafe DHCPHandle* AllocDHCPHandle(DHCPHandle* handle, Zaltario.SectorTestInterop.DHCPCallbackHandler handler)
 	{
 		// The handle keeps the handler alive. Each Alloc or Copy must be matched by
 		// FreeDHCPHandle, or the handler is never collected.
@@ -1692,7 +1692,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe Flag* CopyDHCPHandle(Flag* handle, Flag* other)
+	internal static unsafe DHCPHandle* CopyDHCPHandle(DHCPHandle* handle, DHCPHandle* other)
 	{
 		IntPtr value = new IntPtr(*(int*)other);
 		GCHandle source = (GCHandle)value;
@@ -1703,7 +1703,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void FreeDHCPHandle(Flag* handle)
+	internal static unsafe void FreeDHCPHandle(DHCPHandle* handle)
 	{
 		IntPtr value = new IntPtr(*(int*)handle);
 		GCHandle gCHandle = (GCHandle)value;
@@ -1711,14 +1711,14 @@ internal partial class Module1
 		*(int*)handle = 0;
 	}
 
-	internal static unsafe Zaltario.SectorTestInterop.DHCPCallbackHandler GetDHCPHandler(Flag* handle)
+	internal static unsafe Zaltario.SectorTestInterop.DHCPCallbackHandler GetDHCPHandler(DHCPHandle* handle)
 	{
 		IntPtr value = new IntPtr(*(int*)handle);
 		GCHandle gCHandle = (GCHandle)value;
 		return (Zaltario.SectorTestInterop.DHCPCallbackHandler)gCHandle.Target;
 	}
 
-	internal static unsafe Tag* AllocConfigHandle(Tag* handle, Zaltario.SectorTestInterop.ConfigCallbackHandler handler)
+	internal static unsafe ConfigHandle* AllocConfigHandle(ConfigHandle* handle, Zaltario.SectorTestInterop.ConfigCallbackHandler handler)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(handler);
 		*(int*)handle = (int)intPtr;
@@ -1726,7 +1726,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal static unsafe Tag* CopyConfigHandle(Tag* handle, Tag* other)
+	internal static unsafe ConfigHandle* CopyConfigHandle(ConfigHandle* handle, ConfigHandle* other)
 	{
 		IntPtr value = new IntPtr(*(int*)other);
 		GCHandle source = (GCHandle)value;
@@ -1736,7 +1736,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void FreeConfigHandle(Tag* handle)
+	internal static unsafe void FreeConfigHandle(ConfigHandle* handle)
 	{
 		IntPtr value = new IntPtr(*(int*)handle);
 		GCHandle gCHandle = (GCHandle)value;
@@ -1744,7 +1744,7 @@ internal partial class Module1
 		*(int*)handle = 0;
 	}
 
-	internal static unsafe Zaltario.SectorTestInterop.ConfigCallbackHandler GetConfigHandler(Tag* handle)
+	internal static unsafe Zaltario.SectorTestInterop.ConfigCallbackHandler GetConfigHandler(ConfigHandle* handle)
 	{
 		IntPtr value = new IntPtr(*(int*)handle);
 		GCHandle gCHandle = (GCHandle)value;

@@ -29,14 +29,14 @@ namespace std {
   [System.Runtime.CompilerServices.NativeCppClass]
   [System.Runtime.CompilerServices.UnsafeValueType]
   [Microsoft.VisualC.DebugInfoInPDB]
-  internal struct StateBlock {
+  internal struct basic_string {
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void CopyConstruct(std.StateBlock* target, std.StateBlock* source) {
+    public static unsafe void CopyConstruct(std.basic_string* target, std.basic_string* source) {
       Module1.CopyString(target, source);
     }
     
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void Destruct(std.StateBlock* target) {
+    public static unsafe void Destruct(std.basic_string* target) {
       Module1.DestroyString(target);
     }
   }
@@ -65,14 +65,14 @@ namespace UIO {
 [Microsoft.VisualC.DebugInfoInPDB]
 [System.Runtime.CompilerServices.NativeCppClass]
 [Microsoft.VisualC.MiscellaneousBits(65)]
-internal struct Tag {
+internal struct ConfigHandle {
   [System.Runtime.CompilerServices.SpecialName]
-  public static unsafe void CopyConstruct(Tag* target, Tag* source) {
+  public static unsafe void CopyConstruct(ConfigHandle* target, ConfigHandle* source) {
     Module1.CopyConfigHandle(target, source);
   }
   
   [System.Runtime.CompilerServices.SpecialName]
-  public static unsafe void Destruct(Tag* target) {
+  public static unsafe void Destruct(ConfigHandle* target) {
     Module1.FreeConfigHandle(target);
   }
 }
@@ -84,14 +84,14 @@ internal struct Tag {
 [Microsoft.VisualC.MiscellaneousBits(65)]
 [System.Runtime.CompilerServices.NativeCppClass]
 [Microsoft.VisualC.DebugInfoInPDB]
-internal struct Flag {
+internal struct DHCPHandle {
   [System.Runtime.CompilerServices.SpecialName]
-  public static unsafe void CopyConstruct(Flag* target, Flag* source) {
+  public static unsafe void CopyConstruct(DHCPHandle* target, DHCPHandle* source) {
     Module1.CopyDHCPHandle(target, source);
   }
   
   [System.Runtime.CompilerServices.SpecialName]
-  public static unsafe void Destruct(Flag* target) {
+  public static unsafe void Destruct(DHCPHandle* target) {
     Module1.FreeDHCPHandle(target);
   }
 }
@@ -293,10 +293,10 @@ namespace std {
   [Microsoft.VisualC.DebugInfoInPDB]
   [Microsoft.VisualC.MiscellaneousBits(64)]
   [System.Runtime.CompilerServices.NativeCppClass]
-  internal struct Ticket {
+  internal struct ByteAllocator {
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void CopyConstruct(std.Ticket* target, std.Ticket* source) {
-      Module1.CopyTicket(target, source);
+    public static unsafe void CopyConstruct(std.ByteAllocator* target, std.ByteAllocator* source) {
+      Module1.CopyByteAllocator(target, source);
     }
   }
 }
@@ -304,10 +304,10 @@ namespace std {
   [System.Runtime.CompilerServices.NativeCppClass]
   [Microsoft.VisualC.MiscellaneousBits(64)]
   [Microsoft.VisualC.DebugInfoInPDB]
-  internal struct Cell {
+  internal struct StringSetValueAllocator {
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void CopyConstruct(std.Cell* target, std.Cell* source) {
-      Module1.CopyCell(target, source);
+    public static unsafe void CopyConstruct(std.StringSetValueAllocator* target, std.StringSetValueAllocator* source) {
+      Module1.CopyStringSetValueAllocator(target, source);
     }
   }
 }
@@ -315,10 +315,10 @@ namespace std {
   [Microsoft.VisualC.MiscellaneousBits(64)]
   [Microsoft.VisualC.DebugInfoInPDB]
   [System.Runtime.CompilerServices.NativeCppClass]
-  internal struct Token {
+  internal struct InterfaceAllocator {
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void CopyConstruct(std.Token* target, std.Token* source) {
-      Module1.CopyToken(target, source);
+    public static unsafe void CopyConstruct(std.InterfaceAllocator* target, std.InterfaceAllocator* source) {
+      Module1.CopyInterfaceAllocator(target, source);
     }
   }
 }
@@ -337,10 +337,10 @@ namespace std {
   [Microsoft.VisualC.DebugInfoInPDB]
   [Microsoft.VisualC.MiscellaneousBits(64)]
   [System.Runtime.CompilerServices.NativeCppClass]
-  internal struct Marker {
+  internal struct AddressAllocator {
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void CopyConstruct(std.Marker* target, std.Marker* source) {
-      Module1.CopyMarker(target, source);
+    public static unsafe void CopyConstruct(std.AddressAllocator* target, std.AddressAllocator* source) {
+      Module1.CopyAddressAllocator(target, source);
     }
   }
 }
