@@ -33,14 +33,14 @@ internal partial class Module1
 
 	internal static __enative_startup_state @__native_startup_state;
 
-	internal static unsafe void InitializeModule(CrtImplementationDetails.LanguageSupport* P_0)
+	internal static unsafe void InitializeModule(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
 		if (_initatexit_app_domain() == 0)
 		{
-			FailAppDomainInit(P_0);
+			FailAppDomainInit(languageSupport);
 		}
 
-		FailUnloadRegistration(P_0);
+		FailUnloadRegistration(languageSupport);
 		exitEnabled = 1;
 	}
 

@@ -53,7 +53,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public static extern void _amsg_exit(int P_0);
+	public static extern void _amsg_exit(int code);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -62,7 +62,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-	public static extern void Sleep(uint P_0);
+	public static extern void Sleep(uint milliseconds);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -102,12 +102,12 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern void* _encode_pointer(void* P_0);
+	public unsafe static extern void* _encode_pointer(void* pointer);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern void* _decode_pointer(void* P_0);
+	public unsafe static extern void* _decode_pointer(void* pointer);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -122,22 +122,22 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern void* @new(uint P_0);
+	public unsafe static extern void* @new(uint size);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern void delete(void* P_0);
+	public unsafe static extern void delete(void* pointer);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public static extern void _mtx_lock(int P_0);
+	public static extern void _mtx_lock(int lock_number);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public static extern void _mtx_unlock(int P_0);
+	public static extern void _mtx_unlock(int lock_number);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -147,7 +147,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* P_0);
+	public unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* exception_pointers);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -157,7 +157,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern int __CxxDetectRethrow(void* P_0);
+	public unsafe static extern int __CxxDetectRethrow(void* exception);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -181,7 +181,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public static extern void srand(uint P_0);
+	public static extern void srand(uint seed);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -195,7 +195,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("SectorTestInterop.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	public unsafe static extern void* CopyMemory(void* P_0, void* P_1, uint P_2);
+	public unsafe static extern void* CopyMemory(void* destination, void* source, uint length);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -288,16 +288,16 @@ internal partial class Module1
 		dllMainProgress = default(CrtImplementationDetails.Progress.State);
 	}
 
-	internal static unsafe void FailAppDomainInit(CrtImplementationDetails.LanguageSupport* P_0)
+	internal static unsafe void FailAppDomainInit(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		SetHandleTarget((Wrapper*)P_0, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetHandleTarget((Wrapper*)languageSupport, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		ThrowModuleLoadError();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void FailUnloadRegistration(CrtImplementationDetails.LanguageSupport* P_0)
+	internal static unsafe void FailUnloadRegistration(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		SetHandleTarget((Wrapper*)P_0, "The C++ module failed to load during registration for the unload events.\n");
+		SetHandleTarget((Wrapper*)languageSupport, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterUnloadHandler(new EventHandler(OnAppDomainUnload));
 	}
 
@@ -346,7 +346,7 @@ internal partial class Module1
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void ReleaseAfterFailure(CrtImplementationDetails.LanguageSupport* P_0, Exception innerException)
+	internal static unsafe void ReleaseAfterFailure(CrtImplementationDetails.LanguageSupport* languageSupport, Exception innerException)
 	{
 		// This runs while startup is already failing. Any exception here is reported together with
 		// the original failure instead of replacing it.
@@ -371,7 +371,7 @@ internal partial class Module1
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void RunManagedEntry(CrtImplementationDetails.LanguageSupport* P_0)
+	internal static unsafe void RunManagedEntry(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
 		// flag records whether appDomainCount was incremented. The failure path undoes the count
 		// only if it was.
@@ -379,7 +379,7 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetHandleTarget((Wrapper*)P_0, "The C++ module failed to load.\n");
+			SetHandleTarget((Wrapper*)languageSupport, "The C++ module failed to load.\n");
 			// The empty try with the increment in finally keeps a thread abort from separating the
 			// increment from setting flag.
 			RuntimeHelpers.PrepareConstrainedRegions();
@@ -390,7 +390,7 @@ internal partial class Module1
 				Interlocked.Increment(ref appDomainCount);
 				flag = true;
 			}
-			InitializeModule(P_0);
+			InitializeModule(languageSupport);
 		}
 		catch (Exception innerException)
 		{
@@ -398,19 +398,19 @@ internal partial class Module1
 			{
 				// The count is released before the startup error is raised, so a failed load does
 				// not leave the domain counted as live.
-				ReleaseAfterFailure(P_0, innerException);
+				ReleaseAfterFailure(languageSupport, innerException);
 			}
 			// The message was stored in the handle before initialization started, so the error
 			// text matches the stage where loading failed.
-			SetStartupError(GetHandleTarget((Wrapper*)P_0), innerException);
+			SetStartupError(GetHandleTarget((Wrapper*)languageSupport), innerException);
 		}
 		catch
 		{
 			if (flag)
 			{
-				ReleaseAfterFailure(P_0, null);
+				ReleaseAfterFailure(languageSupport, null);
 			}
-			SetStartupError(GetHandleTarget((Wrapper*)P_0), (Exception)null);
+			SetStartupError(GetHandleTarget((Wrapper*)languageSupport), (Exception)null);
 		}
 	}
 
@@ -420,44 +420,44 @@ internal partial class Module1
 		return return_value_buffer;
 	}
 
-	internal static unsafe void FreeNativeHandle(CrtImplementationDetails.LanguageSupport* P_0)
+	internal static unsafe void FreeNativeHandle(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		FreeGCHandle((Wrapper*)P_0);
+		FreeGCHandle((Wrapper*)languageSupport);
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe Wrapper* AllocateGCHandle(Wrapper* P_0)
+	internal static unsafe Wrapper* AllocateGCHandle(Wrapper* wrapper)
 	{
 		// The handle is allocated with no target. SetHandleTarget later stores the failure message
 		// in it. The handle value is written into the first 4 bytes of the native wrapper.
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
-		*(int*)P_0 = (int)intPtr;
-		return P_0;
+		*(int*)wrapper = (int)intPtr;
+		return wrapper;
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void FreeGCHandle(Wrapper* P_0)
+	internal static unsafe void FreeGCHandle(Wrapper* wrapper)
 	{
 		// The 32-bit value read here must be one stored by AllocateGCHandle. Once freed, the slot
 		// is zeroed so it reads as empty.
-		IntPtr value = new IntPtr(*(int*)P_0);
+		IntPtr value = new IntPtr(*(int*)wrapper);
 		GCHandle gCHandle = (GCHandle)value;
 		gCHandle.Free();
-		*(int*)P_0 = 0;
+		*(int*)wrapper = 0;
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe Wrapper* SetHandleTarget(Wrapper* P_0, string value)
+	internal static unsafe Wrapper* SetHandleTarget(Wrapper* wrapper, string value)
 	{
-		IntPtr value2 = new IntPtr(*(int*)P_0);
+		IntPtr value2 = new IntPtr(*(int*)wrapper);
 		GCHandle gCHandle = (GCHandle)value2;
 		gCHandle.Target = value;
-		return P_0;
+		return wrapper;
 	}
 
-	internal static unsafe string GetHandleTarget(Wrapper* P_0)
+	internal static unsafe string GetHandleTarget(Wrapper* wrapper)
 	{
-		IntPtr value = new IntPtr(*(int*)P_0);
+		IntPtr value = new IntPtr(*(int*)wrapper);
 		GCHandle gCHandle = (GCHandle)value;
 		return (string)gCHandle.Target;
 	}
@@ -659,18 +659,18 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void* DestroyFacetNode(std._Fac_node* P_0, uint flags)
+	internal static unsafe void* DestroyFacetNode(std._Fac_node* node, uint flags)
 	{
-		DisposeFacetNode(P_0);
+		DisposeFacetNode(node);
 		if ((flags & 1u) != 0)
 		{
-			delete(P_0);
+			delete(node);
 		}
 
-		return P_0;
+		return node;
 	}
 
-	internal static unsafe void RegisterFacet(std.locale.facet* P_0)
+	internal static unsafe void RegisterFacet(std.locale.facet* facet)
 	{
 		// The tidy handler is registered once, when the first facet is added to an empty list.
 		if (facetList == null)
@@ -688,7 +688,7 @@ internal partial class Module1
 			if (node != null)
 			{
 				*(std._Fac_node**)node = facetList;
-				*(std.locale.facet**)((nint)node + 4) = P_0;
+				*(std.locale.facet**)((nint)node + 4) = facet;
 				result = node;
 			}
 			else
@@ -746,31 +746,31 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe int GetDeferredErrorCount(UType.DeferredError* P_0)
+	internal static unsafe int GetDeferredErrorCount(UType.DeferredError* error)
 	{
-		int result = *(int*)((nint)P_0 + 4);
+		int result = *(int*)((nint)error + 4);
 		return result;
 	}
 
-	internal static unsafe void ClearDeferredError(UType.DeferredError* P_0)
+	internal static unsafe void ClearDeferredError(UType.DeferredError* error)
 	{
-		*(int*)((nint)P_0 + 4) = 0;
+		*(int*)((nint)error + 4) = 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool AddressEquals(UIO.Address* P_0, UIO.Address* addr)
+	internal static unsafe bool AddressEquals(UIO.Address* address, UIO.Address* addr)
 	{
 		// Two addresses are equal when the 4-byte value at offset 0 and the 2-byte value at offset
 		// 4 both match.
-		bool result = (*(int*)P_0 == *(int*)addr) && (*(ushort*)((nint)P_0 + 4) == *(ushort*)((nint)addr + 4));
+		bool result = (*(int*)address == *(int*)addr) && (*(ushort*)((nint)address + 4) == *(ushort*)((nint)addr + 4));
 		return result;
 	}
 
-	internal static unsafe void DisposeTime(UThread.Time* P_0)
+	internal static unsafe void DisposeTime(UThread.Time* time)
 	{
 	}
 
-	internal static unsafe void DisposeRelativeTime(UThread.RelativeTime* P_0)
+	internal static unsafe void DisposeRelativeTime(UThread.RelativeTime* time)
 	{
 	}
 
@@ -1307,18 +1307,18 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool AddressLessThan(UIO.Address* P_0, UIO.Address* addr)
+	internal static unsafe bool AddressLessThan(UIO.Address* address, UIO.Address* addr)
 	{
 		bool result;
 		// Addresses are ordered by the unsigned 32-bit field first. The 16-bit field at offset 4
 		// breaks ties.
-		if ((uint)(*(int*)P_0) < (uint)(*(int*)addr))
+		if ((uint)(*(int*)address) < (uint)(*(int*)addr))
 		{
 			result = true;
 		}
 		else
 		{
-			result = *(int*)P_0 == *(int*)addr && *(ushort*)((nint)P_0 + 4) < *(ushort*)((nint)addr + 4);
+			result = *(int*)address == *(int*)addr && *(ushort*)((nint)address + 4) < *(ushort*)((nint)addr + 4);
 		}
 
 		return result;
