@@ -440,26 +440,23 @@ internal partial class Module1
 	{
 		// The 32-bit value read here must be one stored by AllocateGCHandle. Once freed, the slot
 		// is zeroed so it reads as empty.
-		IntPtr value = new IntPtr(*(int*)wrapper);
-		GCHandle gCHandle = (GCHandle)value;
-		gCHandle.Free();
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)wrapper);
+		gcHandle.Free();
 		*(int*)wrapper = 0;
 	}
 
 	[DebuggerStepThrough]
 	internal static unsafe Wrapper* SetHandleTarget(Wrapper* wrapper, string value)
 	{
-		IntPtr value2 = new IntPtr(*(int*)wrapper);
-		GCHandle gCHandle = (GCHandle)value2;
-		gCHandle.Target = value;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)wrapper);
+		gcHandle.Target = value;
 		return wrapper;
 	}
 
 	internal static unsafe string GetHandleTarget(Wrapper* wrapper)
 	{
-		IntPtr value = new IntPtr(*(int*)wrapper);
-		GCHandle gCHandle = (GCHandle)value;
-		return (string)gCHandle.Target;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)wrapper);
+		return (string)gcHandle.Target;
 	}
 
 	[DebuggerStepThrough]
@@ -735,21 +732,18 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IteratorSameContainer(std._Iterator_base_aux* iterator, std._Iterator_base_aux* _Other)
 	{
-		bool result = *(int*)iterator == *(int*)_Other;
-		return result;
+		return *(int*)iterator == *(int*)_Other;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IteratorHasContainer(std._Iterator_base_aux* iterator)
 	{
-		bool result = *(int*)iterator != 0;
-		return result;
+		return *(int*)iterator != 0;
 	}
 
 	internal static unsafe int GetDeferredErrorCount(UType.DeferredError* error)
 	{
-		int result = *(int*)((nint)error + 4);
-		return result;
+		return *(int*)((nint)error + 4);
 	}
 
 	internal static unsafe void ClearDeferredError(UType.DeferredError* error)
@@ -762,8 +756,7 @@ internal partial class Module1
 	{
 		// Two addresses are equal when the 4-byte value at offset 0 and the 2-byte value at offset
 		// 4 both match.
-		bool result = (*(int*)address == *(int*)addr) && (*(ushort*)((nint)address + 4) == *(ushort*)((nint)addr + 4));
-		return result;
+		return (*(int*)address == *(int*)addr) && (*(ushort*)((nint)address + 4) == *(ushort*)((nint)addr + 4));
 	}
 
 	internal static unsafe void DisposeTime(UThread.Time* time)
@@ -778,8 +771,7 @@ internal partial class Module1
 	internal static unsafe bool TimeGreaterOrEqual(UThread.Time* time, UThread.Time* t)
 	{
 		// Both times are compared as unsigned 64-bit values.
-		bool result = (ulong)(*(long*)time) >= (ulong)(*(long*)t);
-		return result;
+		return *(ulong*)time >= *(ulong*)t;
 	}
 
 	internal static unsafe void ClearBufferCount(UType.MemoryBuffer* buffer)
@@ -801,8 +793,7 @@ internal partial class Module1
 	{
 		// Elements are 68 bytes each. For example, begin 1000 and end 1136 gives 136 / 68 = 2
 		// items.
-		uint result = (uint)((*(int*)((nint)list + 16) - *(int*)((nint)list + 12)) / 68);
-		return result;
+		return (uint)((*(int*)((nint)list + 16) - *(int*)((nint)list + 12)) / 68);
 	}
 
 	internal static unsafe UIO.InterfaceInfo* GetContainerItem(std.InterfaceList* list, uint _Pos)
@@ -813,8 +804,7 @@ internal partial class Module1
 			_invalid_parameter_noinfo();
 		}
 
-		UIO.InterfaceInfo* result = (UIO.InterfaceInfo*)(*(int*)((nint)list + 12) + (int)(_Pos * 68u));
-		return result;
+		return (UIO.InterfaceInfo*)(*(int*)((nint)list + 12) + (int)(_Pos * 68u));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -827,21 +817,18 @@ internal partial class Module1
 			_invalid_parameter_noinfo();
 		}
 
-		bool result = *(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4);
-		return result;
+		return *(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4);
 	}
 
 	internal static unsafe std.basic_string* GetNodeKey(StringNode* _Pnode)
 	{
-		std.basic_string* result = ToKey(GetNodeValue(_Pnode));
-		return result;
+		return ToKey(GetNodeValue(_Pnode));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool CompareKeys(std.StringLess* comparer, std.basic_string* _Left, std.basic_string* _Right)
 	{
-		bool result = StringLessThan(_Left, _Right);
-		return result;
+		return StringLessThan(_Left, _Right);
 	}
 
 	/// <summary>
@@ -907,21 +894,18 @@ internal partial class Module1
 			_invalid_parameter_noinfo();
 		}
 
-		std.StringSetValue* result = GetNodeValue(*(StringNode**)((nint)iterator + 4));
-		return result;
+		return GetNodeValue(*(StringNode**)((nint)iterator + 4));
 	}
 
 	internal static unsafe StringNode* GetIteratorNode(std.StringSet.const_iterator* iterator)
 	{
-		StringNode* result = *(StringNode**)((nint)iterator + 4);
-		return result;
+		return *(StringNode**)((nint)iterator + 4);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool SentryIsOk(std.OutputStream.sentry* sentry)
 	{
-		bool result = *(byte*)((nint)sentry + 4) != 0;
-		return result;
+		return *(byte*)((nint)sentry + 4) != 0;
 	}
 
 	internal static unsafe std.StringIteratorBase* ResetSentry(std.StringIteratorBase* iterator)
@@ -985,14 +969,12 @@ internal partial class Module1
 			}
 		}
 
-		StringNode* result = ptr2;
-		return result;
+		return ptr2;
 	}
 
 	internal static unsafe std.basic_string* ToKey(std.StringSetValue* _Val)
 	{
-		std.basic_string* result = (std.basic_string*)_Val;
-		return result;
+		return (std.basic_string*)_Val;
 	}
 
 	internal static unsafe void DeallocateNode(std.StringNodeAllocator* allocator, StringNode* _Ptr, uint count)
@@ -1002,8 +984,7 @@ internal partial class Module1
 
 	internal static unsafe uint GetMaxAllocationCount(std.InterfaceList* list)
 	{
-		uint result = GetMaxNodeCount((std.InterfaceAllocator*)((nint)list + 8));
-		return result;
+		return GetMaxNodeCount((std.InterfaceAllocator*)((nint)list + 8));
 	}
 
 	internal static unsafe void DestroyInterfaceRange(std.InterfaceList* list, UIO.InterfaceInfo* _First, UIO.InterfaceInfo* _Last)
@@ -1018,15 +999,13 @@ internal partial class Module1
 
 	internal static unsafe UIO.InterfaceInfo* AllocateInterfaces(std.InterfaceAllocator* allocator, uint _Count)
 	{
-		UIO.InterfaceInfo* result = AllocateInterfaceArray(_Count, 0);
-		return result;
+		return AllocateInterfaceArray(_Count, 0);
 	}
 
 	internal static unsafe sbyte* IsNil(StringNode* _Pnode)
 	{
 		// The nil flag is the byte at offset 69 of a string node.
-		sbyte* result = (sbyte*)((nint)_Pnode + 69);
-		return result;
+		return (sbyte*)((nint)_Pnode + 69);
 	}
 
 	internal static unsafe void ClearTree(std.StringSet* tree)
@@ -1040,28 +1019,24 @@ internal partial class Module1
 
 	internal static unsafe StringNode** Leftmost(std.StringSet* tree)
 	{
-		StringNode** result = LeftOf(*(StringNode**)((nint)tree + 24));
-		return result;
+		return LeftOf(*(StringNode**)((nint)tree + 24));
 	}
 
 	internal static unsafe StringNode** Rightmost(std.StringSet* tree)
 	{
-		StringNode** result = RightOf(*(StringNode**)((nint)tree + 24));
-		return result;
+		return RightOf(*(StringNode**)((nint)tree + 24));
 	}
 
 	internal static unsafe StringNode** Root(std.StringSet* tree)
 	{
-		StringNode** result = ParentOf(*(StringNode**)((nint)tree + 24));
-		return result;
+		return ParentOf(*(StringNode**)((nint)tree + 24));
 	}
 
 	internal static unsafe uint GetMaxNodeCount(std.InterfaceAllocator* allocator)
 	{
 		// A fixed upper limit. The conditional makes sure the result is never 0.
 		uint count = 63161283u;
-		uint result = 0u < count ? count : 1u;
-		return result;
+		return 0u < count ? count : 1u;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1127,8 +1102,7 @@ internal partial class Module1
 			_Pnode = *RightOf(_Pnode);
 		}
 
-		StringNode* result = _Pnode;
-		return result;
+		return _Pnode;
 	}
 
 	internal static unsafe StringNode* FindMaxNode(StringNode* _Pnode)
@@ -1138,8 +1112,7 @@ internal partial class Module1
 			_Pnode = *LeftOf(_Pnode);
 		}
 
-		StringNode* result = _Pnode;
-		return result;
+		return _Pnode;
 	}
 
 	internal static unsafe void RotateRight(std.StringSet* tree, StringNode* _Wherenode)
@@ -1235,8 +1208,7 @@ internal partial class Module1
 	internal static unsafe uint GetMaxStringCount(std.StringSetValueAllocator* allocator)
 	{
 		uint count = 76695844u;
-		uint result = 0u < count ? count : 1u;
-		return result;
+		return 0u < count ? count : 1u;
 	}
 
 	internal static unsafe void StepIteratorForward(std.StringSet.const_iterator* iterator)
@@ -1290,20 +1262,17 @@ internal partial class Module1
 	{
 		// The 64-bit time counts nanoseconds. For example, 2,500,000,000 gives 2 seconds, and
 		// GetNanosecondPart gives 500,000,000.
-		ulong result = (ulong)(*(long*)time) / 1000000000ul;
-		return result;
+		return *(ulong*)time / 1000000000ul;
 	}
 
 	internal static unsafe uint GetNanosecondPart(UThread.Time* time)
 	{
-		uint result = (uint)((ulong)(*(long*)time) % 1000000000ul);
-		return result;
+		return (uint)(*(ulong*)time % 1000000000ul);
 	}
 
 	internal static unsafe uint GetBufferLength(UType.MemoryBuffer* buffer)
 	{
-		uint result = (uint)(*(int*)((nint)buffer + 8));
-		return result;
+		return *(uint*)((nint)buffer + 8);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1312,7 +1281,7 @@ internal partial class Module1
 		bool result;
 		// Addresses are ordered by the unsigned 32-bit field first. The 16-bit field at offset 4
 		// breaks ties.
-		if ((uint)(*(int*)address) < (uint)(*(int*)addr))
+		if (*(uint*)address < *(uint*)addr)
 		{
 			result = true;
 		}
@@ -1385,8 +1354,7 @@ internal partial class Module1
 			_invalid_parameter_noinfo();
 		}
 
-		byte* result = *(byte**)((nint)vector + 12) + (int)_Pos;
-		return result;
+		return *(byte**)((nint)vector + 12) + (int)_Pos;
 	}
 
 	internal static unsafe byte* DereferenceRawIterator(std.ByteConstIterator* iterator)
@@ -1398,13 +1366,12 @@ internal partial class Module1
 
 		// The iterator must be before the container's end pointer at offset 16. It is checked as
 		// an unsigned address.
-		if ((uint)(*(int*)((nint)iterator + 4)) >= (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16)))
+		if (*(uint*)((nint)iterator + 4) >= *(uint*)((nint)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16))
 		{
 			_invalid_parameter_noinfo();
 		}
 
-		byte* result = *(byte**)((nint)iterator + 4);
-		return result;
+		return *(byte**)((nint)iterator + 4);
 	}
 
 	internal static unsafe std.ByteConstIterator* IncrementRawIterator(std.ByteConstIterator* iterator)
@@ -1414,7 +1381,7 @@ internal partial class Module1
 			_invalid_parameter_noinfo();
 		}
 
-		if ((uint)(*(int*)((nint)iterator + 4)) >= (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16)))
+		if (*(uint*)((nint)iterator + 4) >= *(uint*)((nint)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16))
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -1425,8 +1392,7 @@ internal partial class Module1
 
 	internal static unsafe uint GetListSize(std.AddressSet* set)
 	{
-		uint result = (uint)(*(int*)((nint)set + 28));
-		return result;
+		return *(uint*)((nint)set + 28);
 	}
 
 	internal static unsafe uint GetFreeCapacity(std.ByteVector* vector)
@@ -1448,8 +1414,7 @@ internal partial class Module1
 
 	internal static unsafe uint GetContainerLength(std.ByteVector* vector)
 	{
-		uint result = (uint)(*(int*)((nint)vector + 16) - *(int*)((nint)vector + 12));
-		return result;
+		return (uint)(*(int*)((nint)vector + 16) - *(int*)((nint)vector + 12));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1494,27 +1459,23 @@ internal partial class Module1
 
 	internal static unsafe uint GetByteMaxSize(std.ByteVector* vector)
 	{
-		uint result = GetMaxSize((std.ByteAllocator*)((nint)vector + 8));
-		return result;
+		return GetMaxSize((std.ByteAllocator*)((nint)vector + 8));
 	}
 
 	internal static unsafe byte* AllocateBytes(std.ByteAllocator* allocator, uint _Count)
 	{
-		byte* result = AllocateByteArray(_Count, 0);
-		return result;
+		return AllocateByteArray(_Count, 0);
 	}
 
 	internal static unsafe byte* UninitializedCopyBytes(std.ByteVector* vector, byte* _First, byte* _Last, byte* _Ptr)
 	{
-		byte* result = UninitializedCopyByteRange(_First, _Last, _Ptr, (std.ByteAllocator*)((nint)vector + 8));
-		return result;
+		return UninitializedCopyByteRange(_First, _Last, _Ptr, (std.ByteAllocator*)((nint)vector + 8));
 	}
 
 	internal static unsafe uint GetMaxSize(std.ByteAllocator* allocator)
 	{
 		uint count = uint.MaxValue;
-		uint result = 0u < count ? count : 1u;
-		return result;
+		return 0u < count ? count : 1u;
 	}
 
 	internal static unsafe sbyte* IsSetNil(AddressNode* _Pnode)
@@ -1566,8 +1527,7 @@ internal partial class Module1
 	internal static unsafe uint GetMaxSetCount(std.AddressAllocator* allocator)
 	{
 		uint count = 536870911u;
-		uint result = 0u < count ? count : 1u;
-		return result;
+		return 0u < count ? count : 1u;
 	}
 
 	internal static unsafe AddressNode* InitSetNode(AddressNode* node, AddressNode* _Larg, AddressNode* _Parg, AddressNode* _Rarg, UIO.Address* _Val, sbyte _Carg)
@@ -1694,8 +1654,7 @@ internal partial class Module1
 	[SpecialName]
 	internal static unsafe DHCPHandle* CopyDHCPHandle(DHCPHandle* handle, DHCPHandle* other)
 	{
-		IntPtr value = new IntPtr(*(int*)other);
-		GCHandle source = (GCHandle)value;
+		GCHandle source = (GCHandle)new IntPtr(*(int*)other);
 		// Copying allocates a new handle to the same target, so each copy is freed on its own.
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(source.Target);
 		*(int*)handle = (int)intPtr;
@@ -1705,17 +1664,15 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe void FreeDHCPHandle(DHCPHandle* handle)
 	{
-		IntPtr value = new IntPtr(*(int*)handle);
-		GCHandle gCHandle = (GCHandle)value;
-		gCHandle.Free();
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)handle);
+		gcHandle.Free();
 		*(int*)handle = 0;
 	}
 
 	internal static unsafe Zaltario.SectorTestInterop.DHCPCallbackHandler GetDHCPHandler(DHCPHandle* handle)
 	{
-		IntPtr value = new IntPtr(*(int*)handle);
-		GCHandle gCHandle = (GCHandle)value;
-		return (Zaltario.SectorTestInterop.DHCPCallbackHandler)gCHandle.Target;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)handle);
+		return (Zaltario.SectorTestInterop.DHCPCallbackHandler)gcHandle.Target;
 	}
 
 	internal static unsafe ConfigHandle* AllocConfigHandle(ConfigHandle* handle, Zaltario.SectorTestInterop.ConfigCallbackHandler handler)
@@ -1728,8 +1685,7 @@ internal partial class Module1
 	[SpecialName]
 	internal static unsafe ConfigHandle* CopyConfigHandle(ConfigHandle* handle, ConfigHandle* other)
 	{
-		IntPtr value = new IntPtr(*(int*)other);
-		GCHandle source = (GCHandle)value;
+		GCHandle source = (GCHandle)new IntPtr(*(int*)other);
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(source.Target);
 		*(int*)handle = (int)intPtr;
 		return handle;
@@ -1738,17 +1694,15 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe void FreeConfigHandle(ConfigHandle* handle)
 	{
-		IntPtr value = new IntPtr(*(int*)handle);
-		GCHandle gCHandle = (GCHandle)value;
-		gCHandle.Free();
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)handle);
+		gcHandle.Free();
 		*(int*)handle = 0;
 	}
 
 	internal static unsafe Zaltario.SectorTestInterop.ConfigCallbackHandler GetConfigHandler(ConfigHandle* handle)
 	{
-		IntPtr value = new IntPtr(*(int*)handle);
-		GCHandle gCHandle = (GCHandle)value;
-		return (Zaltario.SectorTestInterop.ConfigCallbackHandler)gCHandle.Target;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)handle);
+		return (Zaltario.SectorTestInterop.ConfigCallbackHandler)gcHandle.Target;
 	}
 
 	internal static unsafe Zaltario.SectorTest.SpotlightConfigClient* InitSpotlightConfigClient(Zaltario.SectorTest.SpotlightConfigClient* client, Zaltario.SectorTest.ConfigCallback* callback, UIO.MAC* mac, UIO.Address* config_server_address)
@@ -1763,8 +1717,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte* GetBufferData(UType.MemoryBuffer* buffer)
 	{
-		sbyte* result = *(sbyte**)((nint)buffer + 4);
-		return result;
+		return *(sbyte**)((nint)buffer + 4);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]

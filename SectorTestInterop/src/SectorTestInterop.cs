@@ -203,15 +203,13 @@ namespace Zaltario {
       public Address GetBootServerAddress() {
         // Address is a class, so this hands back the wrapper's own instance rather than a copy,
         // and a caller that changes ip_ or port_ changes what the wrapper holds.
-        Address address = this.boot_server_address_;
-        return address;
+        return this.boot_server_address_;
       }
       
       public Address GetConfigServerAddress() {
         // Same as the boot server getter: the stored reference is returned as is, so edits by the
         // caller are seen by the wrapper.
-        Address address = this.config_server_address_;
-        return address;
+        return this.config_server_address_;
       }
     }
     
