@@ -1092,10 +1092,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// This follows right links. FindMaxNode follows left links. StepIteratorForward and
-	/// StepIteratorBack depend on this exact pairing.
+	/// This follows right links. FindMinNode follows left links. StepIteratorBack and
+	/// StepIteratorForward depend on this exact pairing.
 	/// </summary>
-	internal static unsafe StringNode* FindMinNode(StringNode* _Pnode)
+	internal static unsafe StringNode* FindMaxNode(StringNode* _Pnode)
 	{
 		while (*IsNil(*RightOf(_Pnode)) == 0)
 		{
@@ -1105,7 +1105,7 @@ internal partial class Module1
 		return _Pnode;
 	}
 
-	internal static unsafe StringNode* FindMaxNode(StringNode* _Pnode)
+	internal static unsafe StringNode* FindMinNode(StringNode* _Pnode)
 	{
 		while (*IsNil(*LeftOf(_Pnode)) == 0)
 		{
@@ -1147,7 +1147,7 @@ internal partial class Module1
 		DestroyNode(_Ptr);
 	}
 
-	internal static unsafe void StepIteratorBack(std.StringSet.const_iterator* iterator)
+	internal static unsafe void StepIteratorForward(std.StringSet.const_iterator* iterator)
 	{
 		if (!IteratorHasContainer((std._Iterator_base_aux*)iterator))
 		{
@@ -1155,14 +1155,14 @@ internal partial class Module1
 		}
 
 		StringNode** current = (StringNode**)((nint)iterator + 4);
-		// Stepping back from the head sentinel is reported as invalid.
+		// Stepping forward from the head sentinel is reported as invalid.
 		if (*IsNil(*current) != 0)
 		{
 			_invalid_parameter_noinfo();
 		}
 		else if (*IsNil(*RightOf(*current)) == 0)
 		{
-			*current = FindMaxNode(*RightOf(*current));
+			*current = FindMinNode(*RightOf(*current));
 		}
 		else
 		{
@@ -1211,7 +1211,7 @@ internal partial class Module1
 		return 0u < count ? count : 1u;
 	}
 
-	internal static unsafe void StepIteratorForward(std.StringSet.const_iterator* iterator)
+	internal static unsafe void StepIteratorBack(std.StringSet.const_iterator* iterator)
 	{
 		if (!IteratorHasContainer((std._Iterator_base_aux*)iterator))
 		{
@@ -1231,7 +1231,7 @@ internal partial class Module1
 		}
 		else if (*IsNil(*LeftOf(*current)) == 0)
 		{
-			*current = FindMinNode(*LeftOf(*current));
+			*current = FindMaxNode(*LeftOf(*current));
 		}
 		else
 		{
