@@ -179,8 +179,8 @@ namespace BriveLio
 
 
 
-        bool c;
-        public bool FacingRight { get => c; set => c=value; }
+        bool facing_right;
+        public bool FacingRight { get => facing_right; set => facing_right=value; }
 
         PointD Origin
         {
@@ -216,8 +216,7 @@ namespace BriveLio
             if (FacingRight) theta -= 90;
             theta *= PI / 180;
 
-            var result = Origin + new PointD(polar.x * Cos(theta), -polar.x * Sin(theta));
-            return result;
+            return Origin + new PointD(polar.x * Cos(theta), -polar.x * Sin(theta));
         }
 
         private void AngleViewer_Load(object sender, EventArgs e)

@@ -725,7 +725,7 @@ namespace BriveLio
         #region Control enable/disable
         private bool IncompleteRecipeSelected { get => incomplete_recipe_selected_; set => incomplete_recipe_selected_ = value; }
         private bool InconsistentRecipeSelected { get => inconsistent_recipe_selected_; set => inconsistent_recipe_selected_ = value; }
-        private bool InconistentRecipeIsFixable { get => incon_fixable_; set => incon_fixable_ = value; }
+        private bool InconsistentRecipeIsFixable { get => incon_fixable_; set => incon_fixable_ = value; }
         #endregion
 
         #region Contents does not control 'buttons'

@@ -100,10 +100,10 @@ namespace BriveLio
 			// cutoff, 32/64/128 pitch adjust for sectors 0 to 2. Example: 42 = 32+8+2 gives sector
 			// 0 max cutoff, sector 1 max cutoff and pitch adjust on sector 0. Cutoffs apply only
 			// with a second sensor and without intersection.
-			bool cutoff_enabled = recipe.sector1_.sensor_ != 0 && (recipe.mode_ & 1) == 0;
-			ViewSector (Sector0, recipe.sector0_, (recipe.mode_ & 2) != 0, (recipe.mode_ & 4) != 0, cutoff_enabled, (recipe.mode_ & 32) != 0);
-			ViewSector (Sector1, recipe.sector1_, (recipe.mode_ & 8) != 0, (recipe.mode_ & 16) != 0, cutoff_enabled, (recipe.mode_ & 64) != 0);
-			ViewSector (Sector2, recipe.sector2_, false, false, false, (recipe.mode_ & 128) != 0);
+			bool cutoff_enabled = recipe.sector1_.sensor_ != 0 && (recipe.mode_ & Mode.COMBINE_0_AND_1) == 0;
+			ViewSector (Sector0, recipe.sector0_, (recipe.mode_ & Mode.CUTOFF_MAX_0) != 0, (recipe.mode_ & Mode.CUTOFF_MIN_0) != 0, cutoff_enabled, (recipe.mode_ & Mode.AZIMUTH_ADJUST_0) != 0);
+			ViewSector (Sector1, recipe.sector1_, (recipe.mode_ & Mode.CUTOFF_MAX_1) != 0, (recipe.mode_ & Mode.CUTOFF_MIN_1) != 0, cutoff_enabled, (recipe.mode_ & Mode.AZIMUTH_ADJUST_1) != 0);
+			ViewSector (Sector2, recipe.sector2_, false, false, false, (recipe.mode_ & Mode.AZIMUTH_ADJUST_2) != 0);
 			timeout.Value = recipe.timeout_;
 			
 			List<uint> recipe_sensors = new List<uint>();
@@ -118,7 +118,7 @@ namespace BriveLio
 			// Each combiner shows only when the sector after it has a sensor.
 			Combiner1.Visible = recipe.sector1_.sensor_ != 0;
 			Combiner2.Visible = recipe.sector2_.sensor_ != 0;
-			Combiner1.Intersection = (recipe.mode_ & 1) != 0;
+			Combiner1.Intersection = (recipe.mode_ & Mode.COMBINE_0_AND_1) != 0;
 		}
 		
 		void ViewSector (SectorViewer viewer, Sector sector, bool cutoff_max, bool cutoff_min, bool cutoff_enabled, bool pitch_adjust)
@@ -189,23 +189,23 @@ namespace BriveLio
 			if (recipe.sector1_.sensor_ != 0)
 			{
 				if (Combiner1.Intersection)
-					recipe.mode_ = 1;
+					recipe.mode_ = Mode.COMBINE_0_AND_1;
 				else
 				{
 				  recipe.mode_ = 0;
-				  recipe.mode_ |= a0_max_cutoff ? (byte)2 : (byte)0;
-				  recipe.mode_ |= a1_max_cutoff ? (byte)8 : (byte)0;
-				  recipe.mode_ |= a0_min_cutoff ? (byte)4 : (byte)0;
-				  recipe.mode_ |= a1_min_cutoff ? (byte)16 : (byte)0;
+				  recipe.mode_ |= a0_max_cutoff ? Mode.CUTOFF_MAX_0 : (byte)0;
+				  recipe.mode_ |= a1_max_cutoff ? Mode.CUTOFF_MAX_1 : (byte)0;
+				  recipe.mode_ |= a0_min_cutoff ? Mode.CUTOFF_MIN_0 : (byte)0;
+				  recipe.mode_ |= a1_min_cutoff ? Mode.CUTOFF_MIN_1 : (byte)0;
 				}
 			}
 			else
 				recipe.mode_ = 0;
-			recipe.mode_ |= pitch_adjust_0 ? (byte)32 : (byte)0;
-			recipe.mode_ |= pitch_adjust_1 ? (byte)64 : (byte)0;
-			recipe.mode_ |= pitch_adjust_2 ? (byte)128 : (byte)0;
+			recipe.mode_ |= pitch_adjust_0 ? Mode.AZIMUTH_ADJUST_0 : (byte)0;
+			recipe.mode_ |= pitch_adjust_1 ? Mode.AZIMUTH_ADJUST_1 : (byte)0;
+			recipe.mode_ |= pitch_adjust_2 ? Mode.AZIMUTH_ADJUST_2 : (byte)0;
 			
-			if ((32 & recipe.mode_) != 0)
+			if ((Mode.AZIMUTH_ADJUST_0 & recipe.mode_) != 0)
 			{
 				System.Diagnostics.Debug.WriteLine ("Pitch adjust selected: {0}, {1}, {2}",
 				                                    pitch_adjust_0, pitch_adjust_1, pitch_adjust_2);
@@ -213,13 +213,13 @@ namespace BriveLio
 		}
 		
 		void ExtractSector (SectorViewer viewer, Sector sector,
-		                    out bool max_curoff, out bool min_cutoff,
+		                    out bool max_cutoff, out bool min_cutoff,
 		                    out bool pitch_adjust)
 		{
 			AngleViewer.ParameterState params_ = viewer.Azimuth.Parameters;
             sector.azimuth1_ = (byte)(params_.high);
             sector.azimuth0_ = (byte)(params_.low);
-			max_curoff = params_.high_cutoff;
+			max_cutoff = params_.high_cutoff;
 			min_cutoff = params_.low_cutoff;
 			params_ = viewer.Elevation.Parameters;
             sector.elevation1_ = (byte)(params_.high);

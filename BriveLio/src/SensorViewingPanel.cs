@@ -156,7 +156,7 @@ namespace BriveLio
         {
             if (Sensors == null) return;
 
-            var serversList = new List<uint>();
+            var sensorList = new List<uint>();
 
             // Only selected sensors with a network assignment are rebooted and reported as not
             // running. Others are skipped silently.
@@ -165,10 +165,10 @@ namespace BriveLio
                 {
                     Modules.Server.Reboot(s.Value.address_);
 
-                    serversList.Add(s.Key);
+                    sensorList.Add(s.Key);
                 }
 
-            Modules.SensorViewer.SensorListRunningStatusHasChanged(serversList, false);
+            Modules.SensorViewer.SensorListRunningStatusHasChanged(sensorList, false);
         }
     }
 }

@@ -31,15 +31,13 @@ namespace BriveLio
         {
             // Shows one decimal, so 30 becomes "3.0". Formatting and TryParse both use the current
             // culture.
-            string str = (((float)x) / 10.0f).ToString("F1");
-            return str;
+            return (x / 10.0f).ToString("F1");
         }
 
         private string ToTextInt(byte x)
         {
             // Shows whole seconds, so 30 becomes "3".
-            string str = ((int)Math.Round(((float)x) / 10.0f)).ToString();
-            return str;
+            return ((int)Math.Round(x / 10.0f)).ToString();
         }
 
         private bool FromText(string str, out byte result)
