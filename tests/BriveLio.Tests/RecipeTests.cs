@@ -8,7 +8,7 @@ using Zaltario.BriveLioInterop;
 
 namespace BriveLio.Tests
 {
-	public class RecipeJobTests
+	public class RecipeTests
 	{
 		static uint At(byte host)
 		{

@@ -9,7 +9,7 @@ using Zaltario.BriveLioInterop;
 
 namespace BriveLio.Tests
 {
-	public class SensorJobTests
+	public class SensorTests
 	{
 		[Fact]
 		public void SensorsTabListsLicensedSensorsAndTogglesTheLicence()
@@ -203,7 +203,7 @@ namespace BriveLio.Tests
 		{
 			uint sensor = 0xA80001;
 			App.Commission(sensor, 81);
-			RecipeJobTests.Store(81, RecipeJobTests.Make(81, 1, sensor));
+			RecipeTests.Store(81, RecipeTests.Make(81, 1, sensor));
 			SensorViewer viewer;
 			using (App app = new App(sensor))
 			{
