@@ -908,7 +908,7 @@ internal partial class Module1
 		return *(byte*)((nint)sentry + 4) != 0;
 	}
 
-	internal static unsafe std.StringIteratorBase* ResetSentry(std.StringIteratorBase* iterator)
+	internal static unsafe std.StringIteratorBase* InitIteratorBase(std.StringIteratorBase* iterator)
 	{
 		InitIteratorCore((std.StringIteratorCore*)iterator);
 		return iterator;
