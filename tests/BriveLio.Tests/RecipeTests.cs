@@ -55,7 +55,7 @@ namespace BriveLio.Tests
 		{
 			App app = new App(sensors);
 			foreach (uint sensor in sensors)
-				if (Modules.Server.AddressOf(sensor) != 0)
+				if (app.Get(() => Modules.Server.AddressOf(sensor)) != 0)
 					Assert.True(app.Wait(() => Modules.RecipeList.SensorIsLoaded(sensor)));
 			app.Do(() => App.Find<TabControl>(app.Form, "tabs").SelectedIndex = 1);
 			return app;

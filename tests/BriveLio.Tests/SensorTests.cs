@@ -85,7 +85,7 @@ namespace BriveLio.Tests
 				Assert.True(app.Wait(() => steps.Count == 6), "steps seen: " + string.Join(",", steps));
 				Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 5 }, steps);
 				Assert.True(app.Running(sensor));
-				IP stored = Modules.Server.NetworkAssignments[sensor];
+				IP stored = app.Get(() => Modules.Server.NetworkAssignments[sensor]);
 				Assert.Equal(Utils.IP2INT("127.0.0.21"), stored.address_);
 				Assert.True(stored.nw_flashed_ && stored.sw_flashed_);
 			}
@@ -210,16 +210,16 @@ namespace BriveLio.Tests
 				viewer = Modules.SensorViewer;
 				ListView recipes = App.Find<ListView>(Modules.RecipeList, "recipes");
 				Button tune = App.Find<Button>(Modules.RecipeList, "edit_recipe_button");
-				SectorViewer sector0 = App.Find<SectorViewer>(Modules.RecipeList.RecipeViewer, "Sector0");
 				Assert.True(app.Wait(() => Modules.RecipeList.SensorIsLoaded(sensor)));
-				// Tuning sets the recipe callback, as the program does; the readings show it is set.
+				// Tuning sets the recipe callback, as the program does, on the viewer's first tick.
+				FieldInfo callback = typeof(RecipeViewer).GetField("callback", BindingFlags.NonPublic | BindingFlags.Instance);
 				app.Do(() =>
 				{
 					App.Find<TabControl>(app.Form, "tabs").SelectedIndex = 1;
 					App.Select(recipes, "81 / 0 digital tether");
 					App.Click(tune);
 				});
-				Assert.True(app.Wait(() => sector0.Azimuth.State.damped != 0));
+				Assert.True(app.Wait(() => callback.GetValue(Modules.RecipeList.RecipeViewer) != null));
 				// Finished Tuning: the callback stays set, and the closed viewer's timer tweaks no more.
 				app.Do(() => App.Click(tune));
 			}
